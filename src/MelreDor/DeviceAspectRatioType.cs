@@ -1,0 +1,11 @@
+namespace MelreDor
+{
+    using UnityEngine;
+
+    public enum DeviceAspectRatioType
+    {
+        Normal,
+        ExtraTall,
+        ExtraWide
+    }
+}

@@ -1,0 +1,12 @@
+namespace MelreDor
+{
+    using UnityEngine;
+
+    public enum ServiceState
+    {
+        Unknown = 0,
+        Loading,
+        Complete,
+        Error
+    }
+}

@@ -1,0 +1,6 @@
+namespace Newtonsoft.Json.Utilities {
+    internal interface IWrappedCollection : System.Collections.IEnumerable, System.Collections.IList, System.Collections.ICollection
+    {
+      object UnderlyingCollection { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorvoRa
+{
+    using UnityEngine;
+
+    public enum AnalyticsMode
+    {
+        Unknown = 0,
+        Debug,
+        Release
+    }
+}

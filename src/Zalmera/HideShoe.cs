@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+    public class HideShoe : MonoBehaviour 
+    {
+		Container con;
+
+		void Start()
+		{
+			con = GetComponent<Container>();
+			con.OnReceivedObject += HandleRecievedObject;
+			con.OnRemovedObject += HandleRemovedObject;
+		}
+
+		void HandleRecievedObject (PickController pc)
+		{
+			
+			if(pc.GetComponent<CharController>() != null)
+			{
+				pc.GetComponent<CharController>().Feet.container.gameObject.SetActive(false);
+			}
+		}
+
+		void HandleRemovedObject (PickController pc)
+		{
+			
+			if(pc.GetComponent<CharController>() != null)
+			{
+				pc.GetComponent<CharController>().Feet.container.gameObject.SetActive(true);
+			}
+		}
+    }
+}
