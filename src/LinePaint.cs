@@ -57,7 +57,7 @@ public class LinePaint : MonoBehaviour {
 		if(Game.menuState != MenuState.None) {return;}
 		
 		//check if the player is in a state which should be painting parts of the body
-		if(Game.gameState == GameState.ZoomedInLegs && currentLayerMask != 4096 && currentLayerMask != 8192 &&  currentLayerMask != layerMaskForState[Game.gameState] || Game.gameState != GameState.ZoomedInLegs && currentLayerMask != layerMaskForState[Game.gameState] || charAnim.isZooming){
+		if(Game.gameState == GameState.EditCharacter || Game.gameState == GameState.ZoomedInLegs && currentLayerMask != 4096 && currentLayerMask != 8192 &&  currentLayerMask != layerMaskForState[Game.gameState] || Game.gameState != GameState.ZoomedInLegs && currentLayerMask != layerMaskForState[Game.gameState] || charAnim.isZooming){
 			//if we are not in the correct state reset everything.
 			oldP.y = -1;
 			previousLayer=-1;

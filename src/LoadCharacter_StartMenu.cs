@@ -68,7 +68,7 @@ public class LoadCharacter_StartMenu : MonoBehaviour {
 		// Get one character config (and remove it from the unused array so it won't be reused the next time)
 		
 		if(secretButtonWasClicked){ // When secret button has been clicked, load the character we want to show of (the first in the list)
-			randValue = showCaseCount;
+			randValue = 0;
 		}else{ // Get a "normal" random character
 			randValue = UnityEngine.Random.Range(0, StartCharacters.characters.Count);
 		}

@@ -42,8 +42,8 @@ public class NotificationPopup : MonoBehaviour
         var endTime = Time.time + 0.5f;
         while (Time.time < endTime)
         {
-            // The factor starts at 1 - 0.5 = 0.5 and reaches 1 at endTime.
-            rect.anchoredPosition = Vector3.Lerp(startPos, position, 1.0f - (endTime - Time.time));
+            // The factor runs from 0 to 1 over the half second.
+            rect.anchoredPosition = Vector3.Lerp(startPos, position, 1.0f - (endTime - Time.time) / 0.5f);
             yield return null;
         }
         rect.anchoredPosition = position;

@@ -18,8 +18,9 @@ public class ResizeTextures : MonoBehaviour {
 		foreach (var path in pathsa) {
 			var www = new WWW("file:///" + path);
 			yield return www;
-			TextureScale.Bilinear(www.texture, Mathf.RoundToInt(www.texture.width*0.5f), Mathf.RoundToInt(www.texture.height*0.5f));
-			var bytes = www.texture.EncodeToPNG();
+			var texture = www.texture;
+			TextureScale.Bilinear(texture, Mathf.RoundToInt(texture.width*0.5f), Mathf.RoundToInt(texture.height*0.5f));
+			var bytes = texture.EncodeToPNG();
 			www.Dispose();
 			File.Delete(path);
 			File.WriteAllBytes(path, bytes); 

@@ -18,8 +18,8 @@ public class SetupCharacterTextures : MonoBehaviour {
 	RenderTexture rt5;
 	RenderTexture rt6;
 
-	void Start () {
-	
+	void Awake () {
+		CreateRenderTextures();
 	}
 
 	/// <summary>

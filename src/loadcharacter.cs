@@ -35,6 +35,7 @@ public class LoadCharacter : MonoBehaviour {
 			facePart.GetComponent<FaceStampPaint>().currentLayer = GameObject.Find("Head").layer;
 			facePart.GetComponent<FaceStampPaint>().currentCollider.enabled = true;
 			facePart.GetComponent<FaceStampPaint>().Setup(); 
+			facePart.GetComponent<FaceStampPaint>().CreateMesh();
 			facePart.GetComponent<FaceStampPaint>().currentCollider.enabled = false;
 			
 			FaceStamps.faceStamps.Add(facePart);

@@ -79,8 +79,8 @@ public class SaveCharacter : MonoBehaviour {
 		RenderTexture.active = null;
 		byte[] bytes = texture.EncodeToPNG(); //encode in the main thread.
 		pathStamps = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal); 
-		pathStamps = pathStamps+"/"+part+"_stamps.png";
-		File.WriteAllBytes(pathStamps, bytes);
+		pathStamps = pathStamps+"/"+part+"_stamps.lzf";
+		File.WriteAllBytes(pathStamps, CLZF2.Compress(bytes));
 	}
 	
 	void WriteFileStamps(){

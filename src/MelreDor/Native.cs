@@ -495,9 +495,9 @@ namespace MelreDor
                 }
 
                 // Below 0.5 counts as wide: a 1080 by 2400 portrait screen gives 0.45 and is
-                // WideScreenPortrait, while 1536 by 2048 gives 0.75 and is Normal.
+                // ExtraTall, while 1536 by 2048 gives 0.75 and is Normal.
                 if (aspectRatio < 0.5f) {
-                    return isPortrait ? DeviceAspectRatioType.WideScreenPortrait : DeviceAspectRatioType.WideScreenLandscape;
+                    return isPortrait ? DeviceAspectRatioType.ExtraTall : DeviceAspectRatioType.ExtraWide;
                 }
                 else {
                     return DeviceAspectRatioType.Normal;

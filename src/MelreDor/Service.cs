@@ -3,6 +3,7 @@
  * resolver that renames each member's JSON name through ServiceUtils.UnderscoreWordsToPascalCase.
  * App is the element type that Native.CheckAppsAvailability sends to the device plugin and reads
  * back.
+ * Service keeps the promo data and the Json.NET settings that use that resolver.
  */
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -15,13 +16,18 @@ using Newtonsoft.Json.Serialization;
 namespace MelreDor {
 	public class PascalCasePropertyNameContractResolver : DefaultContractResolver {
 		/// <summary>
-		/// Passing true lets instances share Json.NET's cached contract metadata.
+		/// Json.NET 13 has no shared-cache constructor: each instance keeps its own contract metadata.
 		/// </summary>
-		public PascalCasePropertyNameContractResolver() : base(true){}
+		public PascalCasePropertyNameContractResolver() : base(){}
 
 		protected override string ResolvePropertyName(string propertyName) {
 			return ServiceUtils.UnderscoreWordsToPascalCase(propertyName);
 		}
+	}
+
+	public class Service {
+		public static readonly JsonSerializerSettings CSharpToJsonSettings = new JsonSerializerSettings { ContractResolver = new PascalCasePropertyNameContractResolver() };
+		public ServicePromoData PromoData { get; set; }
 	}
 
 	public class ServiceConfigData {

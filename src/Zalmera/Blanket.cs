@@ -127,7 +127,7 @@ namespace Zalmera
         {
             // Being taken into the right hand or a container tagged None returns the blanket to
             // its folded look and hides the sleep state.
-            if (cont.tagName == TagName.CharHandR || cont.tagName == TagName.None)
+            if (cont.tagName == TagName.CharHandR || cont.tagName == TagName.NONE)
             {
                 ac.Stop();
                 sr.sprite = folded;

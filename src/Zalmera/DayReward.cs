@@ -236,7 +236,7 @@ namespace Zalmera
 
         void SceneChanged(Scene.Type type)
         {
-            if (type != Scene.Type.Menu)
+            if (type != Scene.Type.MainMenu)
             {
                 currentDay = GameManager.Instance.CurrentDay;
                 if (currentDay > 6)

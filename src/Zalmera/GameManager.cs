@@ -63,7 +63,7 @@ namespace Zalmera {
 				int prevStars = starsCollected;
 				starsCollected = value;
 				MenuCanvas.Instance.StarsImage.transform.parent.GetComponent<Animator>().Play("StarGain");
-				if(ScreenManager.Instance.SelectedScene != Scene.Type.MAIN_SCENE && prevStars < starsCollected) {
+				if(ScreenManager.Instance.SelectedScene != Scene.Type.MainMenu && prevStars < starsCollected) {
 					SoundManager.Instance.Play(SoundManager.SoundType.Effect, "star_added_to_menu");
 				}
 			}
@@ -230,7 +230,7 @@ namespace Zalmera {
 		}
 		
 		void HandleLoadScene (Scene.Type scene) {
-			if(scene == Scene.Type.MAIN_SCENE) {
+			if(scene == Scene.Type.MainMenu) {
 				if(soundAC != null && !soundAC.IsPlaying) {
 					
 					soundAC.Play();

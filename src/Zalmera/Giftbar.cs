@@ -171,7 +171,7 @@ namespace Zalmera
 		void SceneWasChanged(Scene.Type ty)
 		{
 			// A zero scale hides the bar in the menu scene; other scenes show it.
-			if (ty == Scene.Type.Menu)
+			if (ty == Scene.Type.MainMenu)
 				gameObject.transform.localScale = Vector3.zero;
 			else 
 				gameObject.transform.localScale = new Vector3(1,1,1);

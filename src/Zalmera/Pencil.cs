@@ -45,7 +45,7 @@ namespace Zalmera
         {
             inCont = true;
 
-            if (cont.tagName == TagName.None || cont.tagName == TagName.CharHandR)
+            if (cont.tagName == TagName.NONE || cont.tagName == TagName.CharHandR)
             {
                 transform.eulerAngles = new Vector3(0, 0, rotationInHand);
             }

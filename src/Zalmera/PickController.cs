@@ -3,6 +3,8 @@ using UnityEngine.Assertions;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+namespace Zalmera
+{
 public enum TagName {
 	S_E=0,
 	BOWL=1,
@@ -14,11 +16,10 @@ public enum TagName {
 	SALAD_BOWL=7,
 	TANK=8,
 	SLIME_TANK=9,
-	NONE=10}
+	NONE=10,
+	CharMouth, CharHat, CharHandL, CharHandR, CharFeet, CharOutfit, Perne, PerneRight, Suitcase, PhoneHolder, MopCont, Mop, MopClean, DND, SpiderWeb, Plate, Glass, DishStack, CollectFood, HammerWCM, HammerHG, Aspirator}
 ;
 
-namespace Zalmera
-{
 	[RequireComponent(typeof(PolygonCollider2D), typeof(Rigidbody2D), typeof(BoxCollider2D))]
 	public class PickController : MonoBehaviour
 	{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Zalmera.Parse.StateEnums;
 
 namespace Zalmera
 {

@@ -158,7 +158,7 @@ public class UICanvasMainScene : MonoBehaviour {
 		}    
 	}
 
-    void HandleLoadedScene(Scene arg0, LoadSceneMode arg1)
+    void HandleLoadedScene(UnityEngine.SceneManagement.Scene arg0, LoadSceneMode arg1)
     {
         if(arg0.buildIndex == 1)
         {
@@ -178,7 +178,7 @@ public class UICanvasMainScene : MonoBehaviour {
 		popUpBanner.Hide();
 
 		switch (scene) {
-		case Scene.Type.Menu:
+		case Scene.Type.MainMenu:
 			Reset ();
 			break;
 		default:
@@ -193,10 +193,12 @@ public class UICanvasMainScene : MonoBehaviour {
         Debug.Log("### MAIN CANVAS: complete all requests - " + result + " - " + ScreenManager.Instance.SelectedScene);
 
         // The banner appears only after a successful batch while the menu scene is selected.
-        if (result == ParseManager.RequestResult.Success && ScreenManager.Instance.SelectedScene == Scene.Type.Menu)
+        if (result == ParseManager.RequestResult.Success && ScreenManager.Instance.SelectedScene == Scene.Type.MainMenu)
         {
             popUpBanner.Show();
         }
+        else if (result != ParseManager.RequestResult.Success)
+            ConnectionError();
 
         StopCoroutine(YInstantiateCrossPromoIcons());
         StartCoroutine(YInstantiateCrossPromoIcons());

@@ -21,7 +21,7 @@ namespace Zalmera
 		}
 
 		void HandleLoadScene(Scene.Type scene) {
-			if(scene == Scene.Type.Menu)
+			if(scene == Scene.Type.MainMenu)
 			{
 				transform.localScale = Vector3.zero;
 				return;

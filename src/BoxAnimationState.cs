@@ -1,0 +1,1 @@
+public enum BoxAnimationState { OffScreen, SlidingIn, OnScreen, SlidingOut }

@@ -1,0 +1,7 @@
+namespace NorvoRa
+{
+    public class AndroidProductInfo : ProductInfo
+    {
+        public int MinSdkVersion;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Zalmera
+{
+	public class UIPopUpBanner : UIPopup
+	{
+		public void Reset()
+		{
+			Hide();
+		}
+	}
+}
