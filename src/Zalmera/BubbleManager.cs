@@ -2,8 +2,8 @@
  * Hands out the gifts. objects lists the gift items still to give; a gift's ID is its place in the
  * list set in the scene, and the IDs given are kept in GameManager.UnlockedItemsID (saved). Begin
  * takes the given ones out of objects and puts them back in the scene. Each gift handed out comes
- * wrapped: a gift with a GiftPlace is brought there, any other is put into the gift box, where
- * shaking it unwraps it.
+ * wrapped: a gift with a GiftPlace is brought there, any other is put into the gift box for the
+ * player to unwrap (WrappedGift).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,11 +37,13 @@ namespace Zalmera
 			gifts = new List<GameObject>(objects);
 			foreach (int id in GameManager.Instance.UnlockedItemsID)
 			{
-				objects.Remove(gifts[id]);
-				if (FindPlace(gifts[id]) != null)
-					FindPlace(gifts[id]).Unlocked(gifts[id]);
+				GameObject gift = gifts[id];
+				GiftPlace place = FindPlace(gift);
+				objects.Remove(gift);
+				if (place != null)
+					place.Unlocked(gift);
 				else
-					gifts[id].SetActive(true);
+					gift.SetActive(true);
 			}
 			giftsLoaded = true;
 		}
@@ -67,8 +69,9 @@ namespace Zalmera
 			Destroy(Instantiate(Particles, from.position, Quaternion.identity), 3f);
 			WrappedGift wrapped = Instantiate(wrappedGift, from.position, Quaternion.identity);
 			wrapped.original = gift;
-			if (FindPlace(gift) != null)
-				FindPlace(gift).Bring(wrapped.gameObject, gift);
+			GiftPlace place = FindPlace(gift);
+			if (place != null)
+				place.Bring(wrapped.gameObject, gift);
 			else
 				giftBox.AddGift(new List<GameObject> { wrapped.gameObject });
 		}

@@ -57,7 +57,7 @@ namespace Zalmera {
 			firstParent = transform.parent;
 			gameObject.SetActive(false);
 			emotionPickController = new  List< PickController >();
-			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>();
+			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>(true);
 			
 			foreach (var emotion in componentsInChildrenEmotion) {
 				emotionPickController.Add(emotion);

@@ -192,7 +192,8 @@ public class UICanvasMainScene : MonoBehaviour {
     {
         Debug.Log("### MAIN CANVAS: complete all requests - " + result + " - " + ScreenManager.Instance.SelectedScene);
 
-        // The banner appears only after a successful batch while the menu scene is selected.
+        // The banner appears only after a successful batch while the menu scene is selected; a failed
+        // batch shows the connection alert.
         if (result == ParseManager.RequestResult.Success && ScreenManager.Instance.SelectedScene == Scene.Type.MainMenu)
         {
             popUpBanner.Show();

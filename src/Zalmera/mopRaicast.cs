@@ -20,6 +20,7 @@ namespace Zalmera {
 
         void HandleMouseDrag()
         {
+            over = false;
             RaycastHit2D[] hit = Physics2D.RaycastAll((Vector2)transform.position + (Vector2)point.transform.localPosition, Vector2.down, 0);
             foreach (RaycastHit2D h in hit)
             {
@@ -41,7 +42,7 @@ namespace Zalmera {
             else
             {
                 alreadyCalled = false;
-                ac.Play();
+                ac.Stop();
             }
         }
         void HandleMouseUp()

@@ -7,6 +7,8 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
+#pragma warning disable SYSLIB0050 // the engine copies what its serializer would: [Serializable] types, not [NonSerialized] fields
+
 namespace UnityEngine
 {
     internal static class Cloner

@@ -24,7 +24,8 @@ namespace UnityEngine
             this.url = url;
             try
             {
-                var uri = new Uri(url);
+                // "file:///" + an absolute path (four slashes) is that path to the engine, not a network share.
+                var uri = new Uri(url.StartsWith("file:////") ? url.Remove(7, 1) : url);
                 if (uri.IsFile)
                     bytes = File.ReadAllBytes(uri.LocalPath);
                 else
