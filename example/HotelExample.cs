@@ -1,6 +1,6 @@
 // The hotel game's host part: builds what the hotel scene holds, runs frames, feeds input, prints what the game does.
 // Public builder API (all static in HotelExample):
-//   Hotel Start(int frames = 5)       registers "Hotel" (build index 1), loads it, steps frames; returns Current.
+//   Hotel Start(int frames = 5)       as a launch: clears the game's statics (EventsManager), registers "Hotel" (build index 1), loads it, steps frames; returns Current.
 //   Hotel Current                     the objects of the last built hotel scene (set again on every reload/Reset).
 //   void BuildScene()                 the scene builder (run by the scene load; fills Current).
 //   PickController MakeItem(name, worldPos, sortingOrder, params TagName[] targets)
@@ -8,6 +8,7 @@
 //                                     when made inside EngineHost.Build / a scene build).
 //   Container MakeSlot(name, parent, localPos, TagName tag)   container on layer L_INTERACT (1x1 BoxCollider2D).
 //   T Add<T>(name, parent) / RectTransform UI(name, parent, anchor, pos, size) / AudioClip Clip(name) / Sprite Square()
+//   void DragItemTo(item, worldTarget, frames = 12)   drags an item so that it (not the pointer) ends over target.
 //   Vector3 Screen(worldPos)          world -> screen point of the main camera.
 //   void Press(screen) / Move(screen) / Release(screen)   one frame each of mouse button 0.
 //   void Drag(fromScreen, toScreen, frames = 10) / DragWorld(fromWorld, toWorld, frames) / Tap(screen) / TapWorld(world)
@@ -40,7 +41,7 @@ public class Hotel
 	public GiftPlace Place;
 	public List<GameObject> Gifts;
 	public CharController Character;
-	public Container Hair, Feet, LeftHand, RightHand, Mouth;
+	public Container Hair, Feet, LeftHand, RightHand, Mouth, Outfit;
 	public ButtonGoToScene Door;
 	public PickController Hat, Cup, Shoe;
 }
@@ -51,7 +52,7 @@ public static class HotelExample
 	public static Hotel Current;
 
 	static readonly string[] Effects = ("General Pickup Sound 1;Button Press;Get Heart;Reset;collect all hearts;daily bonus - collect button;" +
-		"daily bonus - select gift;daily bonus pop up window;star_added_to_menu;this is my town voice;unwrap_gift;drop;emotion show").Split(';');
+		"daily bonus - select gift;daily bonus pop up window;star_added_to_menu;this is my town voice;unwrap_gift;drop;hover;emotion show").Split(';');
 
 	public static T Add<T>(string name, Transform parent = null) where T : Component
 	{
@@ -103,8 +104,11 @@ public static class HotelExample
 		return c;
 	}
 
+	// The app's launch: a fresh process has the game's statics unset.
 	public static Hotel Start(int frames = 5)
 	{
+		EventsManager.Instance = null;
+		CharController.HoldingCharacter = false;
 		EngineHost.RegisterScene(SceneName, 1, BuildScene);
 		Application.LoadLevel(SceneName);
 		EngineHost.Step(frames);
@@ -228,12 +232,13 @@ public static class HotelExample
 		bm.Particles = new GameObject("Particles");
 		EngineHost.MakePrefab(bm.Particles);
 		var wg = new GameObject("WrappedGift");
+		wg.layer = LayerMask.NameToLayer("L_PICK");
 		Add<SpriteRenderer>("sprite", wg.transform).sprite = Square();
 		wg.AddComponent<PickController>().targetContainers = new List<PickController.TargetContainer>();
 		bm.wrappedGift = wg.AddComponent<WrappedGift>();
 		EngineHost.MakePrefab(wg);
 		var box = new GameObject("GiftBox");
-		box.transform.position = new Vector3(105, 3, 0);
+		box.transform.position = new Vector3(120, 3.5f, 0);
 		for (int i = 0; i < 3; i++) Add<BoxCollider2D>("slot" + i, box.transform).transform.localPosition = new Vector3(i - 1, 0, 0);
 		bm.giftBox = box.AddComponent<GiftBox>();
 		// Gift 0 is wrapped into the box when given; gift 1 stands hidden at its place in the lobby.
@@ -262,6 +267,8 @@ public static class HotelExample
 		h.Hair = MakeSlot("HairSlot", pc.transform, new Vector3(0, 1.3f, 0), TagName.CharHat);
 		Add<SpriteRenderer>("hair", h.Hair.transform).sprite = Square();
 		h.Feet = MakeSlot("FeetSlot", pc.transform, new Vector3(0, -1.3f, 0), TagName.CharFeet);
+		h.Feet.gameObject.AddComponent<Feet>();
+		h.Outfit = MakeSlot("OutfitSlot", pc.transform, new Vector3(0, -0.3f, 0), TagName.CharOutfit);
 		h.LeftHand = MakeSlot("LeftHandSlot", pc.transform, new Vector3(-0.8f, 0, 0), TagName.CharHandL);
 		h.RightHand = MakeSlot("RightHandSlot", pc.transform, new Vector3(0.8f, 0, 0), TagName.CharHandR);
 		h.Mouth = MakeSlot("MouthSlot", pc.transform, new Vector3(0, 0.9f, 0), TagName.CharMouth);
@@ -274,6 +281,7 @@ public static class HotelExample
 		emo.characterFace = Add<SpriteRenderer>("face", pc.transform);
 		emo.faces = Enumerable.Range(0, 6).Select(i => Square()).ToArray();
 		emo.hairContainer = h.Hair;
+		Add<SpriteRenderer>("eyes", pc.transform).gameObject.AddComponent<EyeBlinking>();
 	}
 
 	public static Vector3 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
@@ -295,6 +303,12 @@ public static class HotelExample
 		Press(Screen(from));
 		for (int i = 1; i <= frames; i++) Move(Screen(Vector3.Lerp(from, to, (float)i / frames)));
 		Release(Screen(to));
+	}
+
+	// Drags an item by its middle so that it ends over target: a held item rides pickupOffset above the pointer.
+	public static void DragItemTo(PickController item, Vector3 target, int frames = 12)
+	{
+		DragWorld(item.transform.position, target - new Vector3(0, item.pickupOffset, 0), frames);
 	}
 
 	public static void Tap(Vector3 screen) { Press(screen); Release(screen); }
@@ -323,10 +337,10 @@ public static class HotelExample
 		TapWorld(h.Door.transform.position);
 		Show("tapped the main menu's door");
 		EngineHost.Step(30);
-		DragWorld(h.Hat.transform.position, h.Hair.transform.position, 12);
+		DragItemTo(h.Hat, h.Hair.transform.position);
 		Console.WriteLine("hat dropped on the character: in " + (h.Hat.transform.parent != null ? h.Hat.transform.parent.name : "the room") +
 			", sounds [" + string.Join(", ", Sounds()) + "]");
-		DragWorld(h.Cup.transform.position, h.RightHand.transform.position, 12);
+		DragItemTo(h.Cup, h.RightHand.transform.position);
 		Console.WriteLine("cup dropped on the right hand: in " + (h.Cup.transform.parent != null ? h.Cup.transform.parent.name : "the room"));
 		float x = Camera.main.transform.position.x;
 		DragWorld(new Vector3(105, 10, 0), new Vector3(100, 10, 0), 10);
