@@ -13,6 +13,11 @@
 //   void Press(screen) / Move(screen) / Release(screen)   one frame each of mouse button 0.
 //   void Drag(fromScreen, toScreen, frames = 10) / DragWorld(fromWorld, toWorld, frames) / Tap(screen) / TapWorld(world)
 //   List<string> Sounds()             names of the sound objects playing now ("eff_<clip>", "v_<clip>", "bg_<clip>").
+// Layout: areas MainMenu x 0..30, Hallway 100..130, StandardRoom 200..230, Lobby 300..330; the camera (the managers
+// object, orthographic size 5 on 1280x800: 16x10 units) sits at y 7.68 in the middle of an area (Lobby: right end).
+// The main menu's Door leads to the Hallway, where the character Mom (115,6; body sorting order 30, slots Hair, Mouth,
+// Left/RightHand, Outfit, Feet), Hat/Cup/Shoe (order 40) and the gift box (120,3.5) stand. Effect clips of every name
+// the scripts play are in SoundManager.audioEffs (1 s long), so Sounds() shows them while they play.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -51,8 +56,16 @@ public static class HotelExample
 	public const string SceneName = "Hotel";
 	public static Hotel Current;
 
-	static readonly string[] Effects = ("General Pickup Sound 1;Button Press;Get Heart;Reset;collect all hearts;daily bonus - collect button;" +
-		"daily bonus - select gift;daily bonus pop up window;star_added_to_menu;this is my town voice;unwrap_gift;drop;hover;emotion show").Split(';');
+	// The effect clips the scripts ask for by name.
+	static readonly string[] Effects = ("Button Press;Get Heart;Reset;canon shoot ball;car door close;car door open;changing canon's angle - loop;" +
+		"coffee_glass_breaking;collect all hearts;daily bonus - collect button;daily bonus - select gift;" +
+		"daily bonus pop up window;drink milk with straw;drinking from bottle;drop pillow;eat 4;elevator door close;" +
+		"elevator door open;feather dust brush;hit target with canon ball;jump in water;mop_the_floor_loop;" +
+		"perfume spray;piano_squirt_loop;pick up clothes - generic op1;pick up food with fork;police toy car loop;" +
+		"pour drink;put outfit hanger back to closet;recliner sofa fold back;recliner sofa open;safe button click;" +
+		"safe door close;safe door open;shower water running - loop;star_added_to_menu;take outfit hanger from closet;" +
+		"this is my town voice;throw garbage in cart garbage bag;trash_can_-_throw_tissue_paper;unwrap_gift;" +
+		"General Pickup Sound 1;Win Gift Effect;pick up heart;drop;hover;emotion show").Split(';');
 
 	public static T Add<T>(string name, Transform parent = null) where T : Component
 	{
@@ -127,11 +140,13 @@ public static class HotelExample
 		h.Input = h.Managers.AddComponent<Zalmera.InputManager>();
 		h.Input.pickLayer = LayerMask.GetMask("L_PICK");
 		h.Sound = h.Managers.AddComponent<SoundManager>();
-		h.Sound.audioEffs = Effects.Select(Clip).ToArray();
+		// The emotions menu plays the voices as effects.
 		h.Sound.audioVoices = Enumerable.Range(0, 6).Select(i => Clip("mom emotion " + i)).ToArray();
+		h.Sound.audioEffs = Effects.Select(Clip).Concat(h.Sound.audioVoices).ToArray();
 		h.Sound.audioMusic = new[] { Clip("hotel music"), Clip("hallway music") };
 		h.Game.audioStartMusic = h.Sound.audioMusic[0];
-		// Areas side by side, 30 units wide; the camera rides on the managers object.
+		// Areas side by side, 30 units wide. The managers object is the main camera: ScreenManager and InputManager move it
+		// as the camera, GiftPlace and the elevator move the main camera as the view.
 		var areas = new[] { Zalmera.Scene.Type.MainMenu, Zalmera.Scene.Type.Hallway, Zalmera.Scene.Type.StandardRoom, Zalmera.Scene.Type.Lobby };
 		h.Screens.Scenes = areas.Select((t, i) =>
 		{
@@ -143,12 +158,11 @@ public static class HotelExample
 			return s;
 		}).ToArray();
 		h.Screens.SelectedScene = Zalmera.Scene.Type.MainMenu;
-		h.Camera = Add<Camera>("Main Camera", h.Managers.transform);
-		h.Camera.tag = "MainCamera";
+		h.Camera = h.Managers.AddComponent<Camera>();
+		h.Managers.tag = "MainCamera";
 		h.Camera.orthographic = true;
 		h.Camera.orthographicSize = 5;
-		h.Camera.transform.localPosition = new Vector3(0, 0, -10);
-		h.Camera2D = h.Camera.gameObject.AddComponent<Camera2D>();
+		h.Camera2D = h.Managers.AddComponent<Camera2D>();
 
 		BuildMenu(h);
 		BuildGifts(h);
@@ -158,10 +172,11 @@ public static class HotelExample
 		door.disableMove = true;
 		h.Door = door.gameObject.AddComponent<ButtonGoToScene>();
 		h.Door.GoToScene = Zalmera.Scene.Type.Hallway;
-		h.Hat = MakeItem("Hat", new Vector3(112, 5, 0), 20, TagName.CharHat);
+		h.Hat = MakeItem("Hat", new Vector3(112, 5, 0), 40, TagName.CharHat);
 		h.Hat.gameObject.AddComponent<MenuLockItem>();
-		h.Cup = MakeItem("Cup", new Vector3(110, 5, 0), 20, TagName.CharHandL, TagName.CharHandR);
-		h.Shoe = MakeItem("Shoe", new Vector3(108, 5, 0), 20, TagName.CharFeet);
+		h.Cup = MakeItem("Cup", new Vector3(110, 5, 0), 40, TagName.CharHandL, TagName.CharHandR);
+		// Worn things are drawn over the body (30).
+		h.Shoe = MakeItem("Shoe", new Vector3(108, 5, 0), 40, TagName.CharFeet);
 	}
 
 	static void BuildMenu(Hotel h)
@@ -325,7 +340,10 @@ public static class HotelExample
 		Console.WriteLine(what + ": area " + ScreenManager.Instance.SelectedScene + ", camera x " + Camera.main.transform.position.x.ToString("0.00") +
 			", sounds [" + string.Join(", ", Sounds()) + "]");
 		Console.WriteLine("  hearts " + gm.HeartsCollected + ", stars " + gm.StarsColected + ", IAP " + gm.IAPCollected + ", day " + gm.CurrentDay +
-			", unlocked [" + string.Join(",", gm.UnlockedItemsID) + "], save " + PlayerPrefs.GetString("SAVE").Length + " chars");
+			", unlocked [" + string.Join(",", gm.UnlockedItemsID) + "]");
+		var save = Utils.Deserialize<Save>(PlayerPrefs.GetString("SAVE"));
+		Console.WriteLine("  saved: " + string.Join(", ", save.intDictionary.Select(p => p.Key + "=" + p.Value)) + ", " +
+			string.Join(", ", save.stringDictionary.Select(p => p.Key + "=\"" + p.Value + "\"")));
 	}
 
 	public static void Run()

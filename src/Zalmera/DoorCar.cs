@@ -39,6 +39,7 @@ namespace Zalmera
 
         public void CloseDoor()
         {
+            isOpen = false;
             anim.Play("Close");
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, "car door close");
         }

@@ -14,6 +14,11 @@ namespace Zalmera
 		{
 			SnapToSupport.supports.Add(this);
 		}
+
+		void OnDestroy()
+		{
+			SnapToSupport.supports.Remove(this);
+		}
 		
 		void OnDrawGizmos()
 		{

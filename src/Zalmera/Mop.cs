@@ -143,6 +143,7 @@ namespace Zalmera
                     }
 
                     waterParticle.Play();
+                    lastMousePos = InputManager.Instance.GetMousePosition;
             }
             else
             {
