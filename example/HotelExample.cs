@@ -1,8 +1,13 @@
 // The hotel game's host part: builds what the hotel scene holds, runs frames, feeds input, prints what the game does.
 // Public builder API (all static in HotelExample):
-//   Hotel Start(int frames = 5)       as a launch: clears the game's statics (EventsManager), registers "Hotel" (build index 1), loads it, steps frames; returns Current.
+//   Hotel Start(int frames = 5, string gamesListUrl = null)
+//                                     as a launch: clears the game's statics (EventsManager), registers "Hotel" (build index 1), loads it,
+//                                     steps frames; returns Current. With a games list url the scene also holds the main canvas.
 //   Hotel Current                     the objects of the last built hotel scene (set again on every reload/Reset).
 //   void BuildScene()                 the scene builder (run by the scene load; fills Current).
+//   UICanvasMainScene BuildMainCanvas(gamesListUrl)   the main canvas (banner, promo screen with its icon prefab, parental gate
+//                                     with its maths board) and the menu's "more games" button (Current.MainCanvas/MoreGames);
+//                                     ParseManager loads the games list from gamesListUrl. Call Initialize() before the first frame.
 //   PickController MakeItem(name, worldPos, sortingOrder, params TagName[] targets)
 //                                     item on layer L_PICK with a 1x1 sprite child and its colliders (not yet awake
 //                                     when made inside EngineHost.Build / a scene build).
@@ -49,6 +54,8 @@ public class Hotel
 	public Container Hair, Feet, LeftHand, RightHand, Mouth, Outfit;
 	public ButtonGoToScene Door;
 	public PickController Hat, Cup, Shoe;
+	public UICanvasMainScene MainCanvas;
+	public UIButtonCrossPromoInGame MoreGames;
 }
 
 public static class HotelExample
@@ -118,12 +125,13 @@ public static class HotelExample
 	}
 
 	// The app's launch: a fresh process has the game's statics unset.
-	public static Hotel Start(int frames = 5)
+	public static Hotel Start(int frames = 5, string gamesListUrl = null)
 	{
 		EventsManager.Instance = null;
 		CharController.HoldingCharacter = false;
-		EngineHost.RegisterScene(SceneName, 1, BuildScene);
+		EngineHost.RegisterScene(SceneName, 1, () => { BuildScene(); if (gamesListUrl != null) BuildMainCanvas(gamesListUrl); });
 		Application.LoadLevel(SceneName);
+		if (gamesListUrl != null) UICanvasMainScene.Instance.Initialize();
 		EngineHost.Step(frames);
 		return Current;
 	}
@@ -299,6 +307,33 @@ public static class HotelExample
 		Add<SpriteRenderer>("eyes", pc.transform).gameObject.AddComponent<EyeBlinking>();
 	}
 
+	public static UICanvasMainScene BuildMainCanvas(string gamesListUrl)
+	{
+		var canvas = Current.MainCanvas = Add<UICanvasMainScene>("MainCanvas");
+		canvas.popUpBanner = Add<UIPopUpBanner>("Banner", canvas.transform);
+		canvas.screenCrossPromo = Add<UIScreenCrossPromo>("CrossPromo", canvas.transform);
+		canvas.screenCrossPromo.bottomContent = Add<Transform>("Icons", canvas.screenCrossPromo.transform).gameObject;
+		var gate = canvas.screenParentalControl = Add<UIScreenParentalControl>("ParentalControl", canvas.transform);
+		var board = gate.mathBoard = Add<UIMathBoard>("MathBoard", gate.transform);
+		board.txtQuestion = Add<Text>("Question", board.transform);
+		board.txtTryAgain = Add<Text>("TryAgain", board.transform);
+		board.txtBtnAnswers = Enumerable.Range(0, 3).Select(i =>
+		{
+			var b = Add<UITextButton>("Answer" + i, board.transform);
+			b.uniqueID = "answer" + i;
+			b.txt = Add<Text>("Label", b.transform);
+			return b;
+		}).ToArray();
+		var icon = Add<UIIconCrossPromo>("Icon");
+		icon.image = icon.gameObject.AddComponent<Image>();
+		icon.txtName = Add<Text>("Name", icon.transform);
+		EngineHost.MakePrefab(icon.gameObject);
+		canvas.crossPromoIconPrefab = icon;
+		Current.MoreGames = Add<UIButtonCrossPromoInGame>("MoreGames", Current.Menu.transform);
+		Singleton<ParseManager>.instance.gamesListUrl = gamesListUrl;
+		return canvas;
+	}
+
 	public static Vector3 Screen(Vector3 world) { return Camera.main.WorldToScreenPoint(world); }
 
 	public static void Press(Vector3 screen) { EngineHost.SetMousePosition(screen); EngineHost.SetMouseButton(0, true); EngineHost.Step(); }
@@ -350,31 +385,42 @@ public static class HotelExample
 	{
 		Environment.SetEnvironmentVariable("PLAYERPREFS_DIR", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hotel-example-" + Guid.NewGuid().ToString("N")));
 		EngineHost.Reset();
-		var h = Start();
-		Show("start");
-		TapWorld(h.Door.transform.position);
-		Show("tapped the main menu's door");
-		EngineHost.Step(30);
-		DragItemTo(h.Hat, h.Hair.transform.position);
-		Console.WriteLine("hat dropped on the character: in " + (h.Hat.transform.parent != null ? h.Hat.transform.parent.name : "the room") +
-			", sounds [" + string.Join(", ", Sounds()) + "]");
-		DragItemTo(h.Cup, h.RightHand.transform.position);
-		Console.WriteLine("cup dropped on the right hand: in " + (h.Cup.transform.parent != null ? h.Cup.transform.parent.name : "the room"));
-		float x = Camera.main.transform.position.x;
-		DragWorld(new Vector3(105, 10, 0), new Vector3(100, 10, 0), 10);
-		EngineHost.Step(20);
-		Console.WriteLine("scrolled the room: camera x " + x.ToString("0.00") + " -> " + Camera.main.transform.position.x.ToString("0.00"));
-		h.Buttons[MenuButton.ButtonType.Clothes].OnPointerClick(null);
-		EngineHost.RunSeconds(1.5f);
-		var clothes = h.Menu.GetLayout(MenuLayout.LayoutType.ClothesLayout);
-		Console.WriteLine("clothes menu: visible " + clothes.IsVisible + ", camera y " + Camera.main.transform.position.y.ToString("0.00") +
-			", sounds [" + string.Join(", ", Sounds()) + "]");
-		h.Game.HeartsCollected += 3;
-		h.Save.SaveGame();
-		Show("three hearts saved");
-		EngineHost.Reset();
-		h = Start();
-		Show("restarted");
-		foreach (var e in EngineHost.Exceptions) Console.WriteLine("script exception: " + e.GetType().Name + ": " + e.Message);
+		var backend = new CrossPromoBackend.CrossPromoServer(port: 0, gamesFile: null);
+		backend.Start();
+		try
+		{
+			var h = Start(10, backend.Url);
+			Show("start");
+			Console.WriteLine("main canvas: games list from the backend [" + string.Join(", ", Singleton<ParseManager>.instance.GetGamesList.Select(g => g.name)) +
+				"], banner shown " + h.MainCanvas.popUpBanner.gameObject.activeSelf + ", icons " + h.MainCanvas.screenCrossPromo.bottomContent.transform.childCount);
+			TapWorld(h.Door.transform.position);
+			Show("tapped the main menu's door");
+			EngineHost.Step(30);
+			DragItemTo(h.Hat, h.Hair.transform.position);
+			Console.WriteLine("hat dropped on the character: in " + (h.Hat.transform.parent != null ? h.Hat.transform.parent.name : "the room") +
+				", sounds [" + string.Join(", ", Sounds()) + "]");
+			DragItemTo(h.Cup, h.RightHand.transform.position);
+			Console.WriteLine("cup dropped on the right hand: in " + (h.Cup.transform.parent != null ? h.Cup.transform.parent.name : "the room"));
+			float x = Camera.main.transform.position.x;
+			DragWorld(new Vector3(105, 10, 0), new Vector3(100, 10, 0), 10);
+			EngineHost.Step(20);
+			Console.WriteLine("scrolled the room: camera x " + x.ToString("0.00") + " -> " + Camera.main.transform.position.x.ToString("0.00"));
+			h.Buttons[MenuButton.ButtonType.Clothes].OnPointerClick(null);
+			EngineHost.RunSeconds(1.5f);
+			var clothes = h.Menu.GetLayout(MenuLayout.LayoutType.ClothesLayout);
+			Console.WriteLine("clothes menu: visible " + clothes.IsVisible + ", camera y " + Camera.main.transform.position.y.ToString("0.00") +
+				", sounds [" + string.Join(", ", Sounds()) + "]");
+			h.Game.HeartsCollected += 3;
+			h.Save.SaveGame();
+			Show("three hearts saved");
+			EngineHost.Reset();
+			h = Start();
+			Show("restarted");
+			foreach (var e in EngineHost.Exceptions) Console.WriteLine("script exception: " + e.GetType().Name + ": " + e.Message);
+		}
+		finally
+		{
+			backend.Stop();
+		}
 	}
 }

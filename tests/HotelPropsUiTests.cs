@@ -20,28 +20,8 @@ public class HotelPropsUiTests : HotelPropsTest
 	{
 		Open(() =>
 		{
-			canvas = Add<UICanvasMainScene>("MainCanvas");
-			canvas.popUpBanner = Add<UIPopUpBanner>("Banner", canvas.transform);
-			canvas.screenCrossPromo = Add<UIScreenCrossPromo>("CrossPromo", canvas.transform);
-			canvas.screenCrossPromo.bottomContent = Child("Icons", canvas.screenCrossPromo.transform, true);
-			var gate = canvas.screenParentalControl = Add<UIScreenParentalControl>("ParentalControl", canvas.transform);
-			var board = gate.mathBoard = Add<UIMathBoard>("MathBoard", gate.transform);
-			board.txtQuestion = Add<Text>("Question", board.transform);
-			board.txtTryAgain = Add<Text>("TryAgain", board.transform);
-			board.txtBtnAnswers = Enumerable.Range(0, 3).Select(i =>
-			{
-				var b = Add<UITextButton>("Answer" + i, board.transform);
-				b.uniqueID = "answer" + i;
-				b.txt = Add<Text>("Label", b.transform);
-				return b;
-			}).ToArray();
-			var icon = Add<UIIconCrossPromo>("Icon");
-			icon.image = icon.gameObject.AddComponent<Image>();
-			icon.txtName = Add<Text>("Name", icon.transform);
-			EngineHost.MakePrefab(icon.gameObject);
-			canvas.crossPromoIconPrefab = icon;
-			moreGames = Add<UIButtonCrossPromoInGame>("MoreGames", Current.Menu.transform);
-			Singleton<ParseManager>.instance.gamesListUrl = url;
+			canvas = BuildMainCanvas(url);
+			moreGames = Current.MoreGames;
 		}, Zalmera.Scene.Type.MainMenu, () => UICanvasMainScene.Instance.Initialize());
 		EngineHost.Step(10);
 	}
