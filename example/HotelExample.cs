@@ -21,8 +21,9 @@
 // Layout: areas MainMenu x 0..30, Hallway 100..130, StandardRoom 200..230, Lobby 300..330; the camera (the managers
 // object, orthographic size 5 on 1280x800: 16x10 units) sits at y 7.68 in the middle of an area (Lobby: right end).
 // The main menu's Door leads to the Hallway, where the character Mom (115,6; body sorting order 30, slots Hair, Mouth,
-// Left/RightHand, Outfit, Feet), Hat/Cup/Shoe (order 40) and the gift box (120,3.5) stand. Effect clips of every name
-// the scripts play are in SoundManager.audioEffs (1 s long), so Sounds() shows them while they play.
+// Left/RightHand, Outfit, Feet), Hat/Cup/Shoe (order 40) and the gift box (120,3.5) stand. Every area holds three hidden
+// hearts at y 11, x 16/19/22 from its left end (GameManager.heartsList). Effect clips of every name the scripts play are
+// in SoundManager.audioEffs (1 s long), so Sounds() shows them while they play.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,6 +176,7 @@ public static class HotelExample
 		BuildMenu(h);
 		BuildGifts(h);
 		BuildCharacter(h);
+		BuildHearts(h);
 		// The main menu's door into the hallway, and a few items in the hallway.
 		var door = MakeItem("Door", new Vector3(15, 6, 0), 5);
 		door.disableMove = true;
@@ -214,7 +216,9 @@ public static class HotelExample
 		var buttons = UI("Buttons", mc.transform, new Vector2(0, 0), new Vector2(60, 60), new Vector2(100, 100));
 		foreach (MenuButton.ButtonType bt in new[] { MenuButton.ButtonType.Characters, MenuButton.ButtonType.Clothes, MenuButton.ButtonType.Games, MenuButton.ButtonType.GoHome, MenuButton.ButtonType.Reset })
 		{
-			var b = UI(bt.ToString(), buttons, new Vector2(0.5f, 0.5f), Vector2.zero, new Vector2(100, 100)).gameObject.AddComponent<MenuButton>();
+			// Reset shows in the main menu, where the menu hides the row of buttons: it has its own place, bottom right.
+			var b = (bt == MenuButton.ButtonType.Reset ? UI(bt.ToString(), mc.transform, new Vector2(1, 0), new Vector2(-60, 60), new Vector2(100, 100))
+				: UI(bt.ToString(), buttons, new Vector2(0.5f, 0.5f), Vector2.zero, new Vector2(100, 100))).gameObject.AddComponent<MenuButton>();
 			b.buttonType = bt;
 			h.Buttons[bt] = b;
 		}
@@ -279,10 +283,27 @@ public static class HotelExample
 		h.Gifts = new List<GameObject>(bm.objects);
 	}
 
+	// Hidden hearts, three in each area, more than the seven that GenerateHearts shows at once; a tap collects one
+	// (its Clicked calls StarGo).
+	static void BuildHearts(Hotel h)
+	{
+		foreach (var area in h.Screens.Scenes)
+			for (int i = 0; i < 3; i++)
+			{
+				var pc = MakeItem(area.currentScene + "Heart" + i, new Vector3(area.Left.position.x + 16 + 3 * i, 11, 0), 50);
+				pc.disableMove = true;
+				var heart = pc.gameObject.AddComponent<HeartItem>();
+				var clicked = pc.gameObject.AddComponent<Clicked>();
+				clicked.onClick = new UnityEngine.Events.UnityEvent();
+				clicked.onClick.AddListener(heart.StarGo);
+			}
+	}
+
 	static void BuildCharacter(Hotel h)
 	{
 		var pc = MakeItem("Mom", new Vector3(115, 6, 0), 30);
 		pc.IsCharacter = true;
+		pc.gameObject.AddComponent<MenuLockItem>();     // her lock state: the bottom menu stores only unlocked items
 		pc.GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.5f, -1.5f), new Vector2(0.5f, -1.5f), new Vector2(0.5f, 1.5f), new Vector2(-0.5f, 1.5f) };
 		pc.transform.GetChild(0).localScale = new Vector3(1, 3, 1);
 		var ch = h.Character = pc.gameObject.AddComponent<CharController>();

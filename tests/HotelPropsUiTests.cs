@@ -59,6 +59,10 @@ public class HotelPropsUiTests : HotelPropsTest
 		{
 			OpenMenu(backend.Url);
 			Assert.True(canvas.popUpBanner.gameObject.activeSelf);
+			TapWorld(H.Door.transform.position);
+			H.Buttons[MenuButton.ButtonType.GoHome].OnPointerClick(null);
+			EngineHost.Step(5);
+			Assert.True(canvas.popUpBanner.gameObject.activeSelf);   // shown again after a visit to the Hallway
 			var games = Singleton<ParseManager>.instance.GetGamesList;
 			Assert.Equal(3, games.Count);
 			var icons = Icons();

@@ -82,10 +82,11 @@ public class HotelTests : StandInTest
 		Move(Hold(top, new Vector3(112, 10, 0)));
 		Assert.False(Playing("hover"));                    // no hover any more: the sound is cut
 		Move(Hold(top, h.Hair.transform.position));
+		var dropped = top.transform.position;
 		Release(Hold(top, h.Hair.transform.position));
 
 		Assert.Same(h.Hair.transform, top.transform.parent);
-		Assert.Equal(Vector3.zero, top.transform.localPosition);
+		Assert.True((Vector2)dropped == (Vector2)top.transform.position && dropped != h.Hair.transform.position);   // kept where it was dropped
 		Assert.True(Playing("drop"));
 		Assert.Equal("S_PICK", top.GetComponentInChildren<SpriteRenderer>().sortingLayerName);
 		Assert.Equal(new Vector3(110, 9, 0), low.transform.position);
@@ -118,7 +119,7 @@ public class HotelTests : StandInTest
 	public void H4_LayoutsOpenAndCloseShiftingTheCamera_ItemsInAndOut_HomeAndRestore()
 	{
 		var h = HotelExample.Start();
-		To(Area.StandardRoom);
+		To(Area.Hallway);
 		var clothes = h.Menu.GetLayout(MenuLayout.LayoutType.ClothesLayout);
 		var chars = h.Menu.GetLayout(MenuLayout.LayoutType.CharactersLayout);
 		h.Buttons[MenuButton.ButtonType.Clothes].OnPointerClick(null);
@@ -132,12 +133,13 @@ public class HotelTests : StandInTest
 		Assert.False(clothes.IsVisible);
 		Assert.Equal(5.68f, CamY, 3);
 
-		h.Menu.AddItemToLayout(h.Hat.gameObject, MenuLayout.LayoutType.CharactersLayout, false, 0, null);
-		Assert.True(chars.ItemExists(h.Hat.gameObject));
-		Assert.False(h.Hat.gameObject.activeSelf);
-		h.Menu.RemoveFromLayout(h.Hat.gameObject, MenuLayout.LayoutType.CharactersLayout);
-		Assert.False(chars.ItemExists(h.Hat.gameObject));
-		Assert.True(h.Hat.gameObject.activeSelf);
+		Drag(Screen(h.Character.transform.position), new Vector3(640, 60, 0));   // dropped on the open layout
+		EngineHost.RunSeconds(0.3f);
+		Assert.True(chars.ItemExists(h.Character.gameObject));
+		Assert.False(h.Character.gameObject.activeSelf);
+		h.Menu.RemoveFromLayout(h.Character.gameObject, MenuLayout.LayoutType.CharactersLayout);
+		Assert.False(chars.ItemExists(h.Character.gameObject));
+		Assert.True(h.Character.gameObject.activeSelf);
 
 		h.Buttons[MenuButton.ButtonType.Characters].OnPointerClick(null);
 		EngineHost.RunSeconds(1.5f);
@@ -169,9 +171,9 @@ public class HotelTests : StandInTest
 		h.Buttons[MenuButton.ButtonType.GoHome].OnPointerClick(null);
 		EngineHost.RunSeconds(1f);
 		Assert.Equal(Area.MainMenu, h.Screens.SelectedScene);
-		Assert.True(h.Buttons[MenuButton.ButtonType.Reset].gameObject.activeSelf);
+		Assert.True(h.Buttons[MenuButton.ButtonType.Reset].gameObject.activeInHierarchy);   // it can be pressed
 		Assert.True(h.Menu.Restore());
-		Assert.Equal(Area.StandardRoom, h.Screens.SelectedScene);
+		Assert.Equal(Area.Hallway, h.Screens.SelectedScene);
 		Assert.False(h.Menu.Restore());
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -250,36 +252,16 @@ public class HotelTests : StandInTest
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	// Two hearts of the hallway, each collected by a tap (its Clicked calls StarGo, as set in the scene).
-	static List<HeartItem> Hearts()
-	{
-		var hearts = new List<HeartItem>();
-		EngineHost.Build(() =>
-		{
-			for (int i = 0; i < 2; i++)
-			{
-				var pc = MakeItem("Heart" + i, new Vector3(118 + 2 * i, 9, 0), 50);
-				pc.disableMove = true;
-				var heart = pc.gameObject.AddComponent<HeartItem>();
-				heart.ID = i;
-				var clicked = pc.gameObject.AddComponent<Clicked>();
-				clicked.onClick = new UnityEngine.Events.UnityEvent();
-				clicked.onClick.AddListener(heart.StarGo);
-				hearts.Add(heart);
-			}
-		});
-		return hearts;
-	}
-
 	[Fact]
 	public void H6_HeartsAppearAndFlyToTheBar_SevenBuyAGift_UnwrappedByHolding()
 	{
 		var h = HotelExample.Start();
-		var hearts = Hearts();
+		var hearts = h.Game.heartsList;
 		To(Area.Hallway);
 		Assert.All(hearts, x => Assert.False(x.Active));
 		EngineHost.RunSeconds(60.2f);
 		var shown = hearts.Single(x => x.Active);
+		To(h.Areas.First(a => shown.transform.position.x < a.Value.Right.position.x).Key);   // a tap in its area collects it
 		TapWorld(shown.transform.position);
 		EngineHost.RunSeconds(1.2f);
 		Assert.Equal(1, h.Game.HeartsCollected);
@@ -287,6 +269,7 @@ public class HotelTests : StandInTest
 		Assert.False(shown.Active);
 		Assert.Equal(1, h.Giftbar.heartsTransform.GetComponentsInChildren<Image>().Count(i => i.enabled));
 
+		To(Area.Hallway);
 		h.Game.HeartsCollected = 7;
 		h.Save.SaveGame();
 		EngineHost.RunSeconds(0.6f);
@@ -419,10 +402,11 @@ public class HotelTests : StandInTest
 		Assert.False(h.Emotions.gameObject.activeSelf);
 
 		var from = h.Character.transform.position;
+		var (hatAt, dressAt) = (h.Hat.transform.position, dress.transform.position);
 		DragWorld(from + up, from + up + new Vector3(3, 0, 0));
-		Assert.True(h.Character.transform.position.x > from.x + 2);
-		Assert.Equal(h.Hair.transform.position, h.Hat.transform.position);
-		Assert.Equal(h.Outfit.transform.position, dress.transform.position);
+		var moved = h.Character.transform.position - from;
+		Assert.True(moved.x > 2);
+		Assert.True(hatAt + moved == h.Hat.transform.position && dressAt + moved == dress.transform.position);
 		Assert.False(h.Emotions.gameObject.activeSelf);    // a drag is no tap
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -480,17 +464,20 @@ public class HotelTests : StandInTest
 		Assert.True(h.Menu.IsAnyLayoutVisible());
 
 		var clothes = h.Menu.GetLayout(MenuLayout.LayoutType.ClothesLayout);
-		h.Menu.AddItemToLayout(h.Hat.gameObject, MenuLayout.LayoutType.ClothesLayout, false, 0, null);
+		var dress = Dress("Dress", new Vector3(106, 9, 0));
+		dress.gameObject.AddComponent<MenuLockItem>();
+		h.Menu.AddItemToLayout(dress.gameObject, MenuLayout.LayoutType.ClothesLayout, false, 0, null);
 		var picture = clothes.GetComponentInChildren<RawImage>().gameObject;
-		EngineHost.SetMousePosition(new Vector3(500, 100, 0));
+		Press(new Vector3(500, 100, 0));
 		var ev = new UnityEngine.EventSystems.PointerEventData(h.Events);
 		ev.pointerCurrentRaycast = new UnityEngine.EventSystems.RaycastResult { gameObject = picture };
 		clothes.OnPointerDown(ev);
-		Assert.True(h.Hat.gameObject.activeSelf);
-		Assert.Same(h.Hat, h.Input.TopMost);
-		Assert.False(clothes.ItemExists(h.Hat.gameObject));
-		Assert.Equal((Vector2)Camera.main.ScreenToWorldPoint(new Vector3(500, 100, 0)), (Vector2)h.Hat.transform.position);
+		Assert.True(dress.gameObject.activeSelf);
+		Assert.Same(dress.GetComponent<PickController>(), h.Input.TopMost);
+		Assert.False(clothes.ItemExists(dress.gameObject));
+		Assert.Equal((Vector2)Camera.main.ScreenToWorldPoint(new Vector3(500, 100, 0)), (Vector2)dress.transform.position);
 		Release(new Vector3(500, 100, 0));
+		Assert.True(clothes.ItemExists(dress.gameObject));   // dropped back on the layout: stored again
 
 		Tap(new Vector3(640, 600, 0));
 		EngineHost.RunSeconds(1.5f);
@@ -623,11 +610,12 @@ public class HotelTests : StandInTest
 	public void Gifts_NoEighthHeart_PlacedGiftIsBroughtHome_NoGiftsLeftStopsTheHearts()
 	{
 		var h = HotelExample.Start();
-		var hearts = Hearts();
+		var hearts = h.Game.heartsList;
 		To(Area.Hallway);
 		h.Game.HeartsCollected = 7;
-		hearts[0].ShowHeart();
-		TapWorld(hearts[0].transform.position);
+		var heart = hearts.First(x => x.name.StartsWith("Hallway"));
+		heart.ShowHeart();
+		TapWorld(heart.transform.position);
 		EngineHost.RunSeconds(1.2f);
 		Assert.Equal(7, h.Game.HeartsCollected);
 
@@ -643,7 +631,7 @@ public class HotelTests : StandInTest
 		h.Giftbar.Pressed();
 		EngineHost.Step(2);
 		Assert.Equal(7, h.Game.HeartsCollected);             // nothing left to buy
-		hearts[0].HideHeart();
+		heart.HideHeart();
 		EngineHost.RunSeconds(61f);
 		Assert.All(hearts, x => Assert.False(x.Active));
 		Assert.Empty(EngineHost.Exceptions);
@@ -711,6 +699,18 @@ public class HotelTests : StandInTest
 		Assert.Equal("folded", Look(dress));
 		h.Character.ChangeStance(CharController.StanceTypes.SITTING);
 		Assert.Equal("folded", Look(dress));
+		Container mannequin = null;
+		EngineHost.Build(() => (mannequin = MakeSlot("Mannequin", null, new Vector3(112, 9, 0), TagName.CharOutfit)).gameObject.AddComponent<MannequinContainer>()
+			.charTypes = new List<CharController.CharacterType> { CharController.CharacterType.MOM });
+		EngineHost.Step();
+		dress.compattible_character = new List<CharController.CharacterType> { CharController.CharacterType.DAD };
+		DragItemTo(dress.GetComponent<PickController>(), mannequin.transform.position);
+		Assert.Null(dress.transform.parent);                 // not made for the mannequin's types
+		dress.compattible_character.Add(CharController.CharacterType.MOM);
+		DragItemTo(dress.GetComponent<PickController>(), mannequin.transform.position);
+		Assert.Same(mannequin.transform, dress.transform.parent);
+		Assert.Equal("standing", Look(dress));
+		Assert.True(h.Hair.GetComponent<BoxCollider2D>().enabled);   // the character's slots are back on
 
 		DragItemTo(h.Shoe, h.Feet.transform.position);
 		Assert.Same(h.Feet.transform, h.Shoe.transform.parent);
@@ -1045,6 +1045,7 @@ public class HotelTests : StandInTest
 		Assert.True(call.obj1.GetComponent<BoxCollider2D>().enabled && call.obj1.GetComponentInChildren<SpriteRenderer>().enabled);
 		Assert.True(car.GetComponent<EdgeCollider2D>().enabled);
 
+		h.Character.transform.position = car.transform.position;   // dropped into the car
 		car.Receive(h.Character.GetComponent<PickController>());
 		To(Area.Lobby);                                      // what the floor button's door does
 		Assert.Equal((Vector2)lobbyStop.position, (Vector2)h.Character.transform.position);

@@ -39,6 +39,7 @@ namespace Zalmera
 			pc.OnMouseDrag += HandleMouseDrag;
 			pc.OnMouseUp += HandleMouseUp;
 			pc.OnWasRemoved += HandleWasRemoved;
+			InputManager.Instance.OnDrop += HandleDrop;
 			if (visibilityObject != null)
 				visibilityObject.OnVisibility += HandleVisibility;
 		}
@@ -75,6 +76,13 @@ namespace Zalmera
 		{
 			HoldingCharacter = false;
 			EmotionManager.Instance.ShowMenu (this, transform.position);
+		}
+
+		// Dropped on the open characters layout the character is stored there.
+		void HandleDrop (GameObject obj)
+		{
+			if (obj == gameObject)
+				MenuCanvas.Instance.AddIfOverUI (gameObject, MenuLayout.LayoutType.CharactersLayout, 0f);
 		}
 
 		void HandleWasRemoved (Container container)

@@ -27,16 +27,28 @@ namespace Zalmera
 			pc = GetComponent<PickController> ();
 			pc.OnWasAccepted += HandleWasAccepted;
 			pc.OnMouseDown += HandleMouseDown;
+			InputManager.Instance.OnDrop += HandleDrop;
 		}
 
-		// Worn on a character the cloth follows the character's stance.
+		// Worn on a character the cloth follows the character's stance; on a mannequin it stands.
 		void HandleWasAccepted (Container con)
 		{
 			if (con.tagName == TagName.CharOutfit) {
 				character = con.GetComponentInParent<CharController> ();
+				if (character == null) {
+					Show (standingObject);
+					return;
+				}
 				character.OnChangeState += ShowStance;
 				ShowStance (character.CurrentStance);
 			}
+		}
+
+		// Dropped on the open clothes layout the cloth is stored there.
+		void HandleDrop (GameObject obj)
+		{
+			if (obj == gameObject)
+				MenuCanvas.Instance.AddIfOverUI (gameObject, MenuLayout.LayoutType.ClothesLayout, 0f);
 		}
 
 		void HandleMouseDown ()

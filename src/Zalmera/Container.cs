@@ -42,7 +42,7 @@ namespace Zalmera
 				return;
 			}
 			pc.transform.SetParent (transform);
-			pc.transform.localPosition = new Vector3 (0f, 0f, setZtoZero ? 0f : pc.transform.localPosition.z);
+			pc.transform.localPosition = new Vector3 (pc.transform.localPosition.x, pc.transform.localPosition.y, setZtoZero ? 0f : pc.transform.localPosition.z);
 			pc.RigidbodyObj.isKinematic = true;
 			pc.TriggerWasAccepted (this);
 			if (OnReceivedObject != null)

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.WWW: a real GET (HttpClient, or the file for file:// URLs), done when the constructor
-// returns; the text/bytes/error of the answer and its texture (the periph Texture2D's PNG decoder).
+// Stand-in for UnityEngine.WWW: a real GET (HttpClient, or the file for file:// URLs), made in the constructor and done
+// from the next frame on, as in Unity; the text/bytes/error of the answer and its texture (the periph Texture2D's PNG decoder).
 using System;
 using System.IO;
 using System.Net.Http;
@@ -14,8 +14,9 @@ namespace UnityEngine
         public string url { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
+        readonly int m_Frame = Time.frameCount;
+        public bool isDone { get { return Time.frameCount > m_Frame; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
 
