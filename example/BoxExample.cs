@@ -184,7 +184,11 @@ public static class BoxExample
 		var cam = Camera(-5);
 		cam.AddComponent<InputManager>();
 		cam.AddComponent<AudioSource>();
-		Obj("GameState").AddComponent<Game>();
+		var game = Obj("GameState");
+		game.AddComponent<Game>();
+		// NGUI's UI, drawn by its own camera: it stays on screen while the main camera zooms
+		var uiRoot = Obj("UIRoot", cam.transform, 0, 0, 2);
+		uiRoot.transform.localScale = Vector3.one * PixelsToWorld;
 		var root = Obj("root_box");
 		Anim(root, null);
 		root.AddComponent<AnimateBox>();
@@ -195,7 +199,11 @@ public static class BoxExample
 		tap.target = ui;
 		tap.functionName = "SwitchToNextBoxTexture";
 		interaction.buttons = new[] { pattern };
-		interaction.faceStampsMenu = Obj("FaceStampsMenu");
+		interaction.faceStampsMenu = Obj("FaceStampsMenu", uiRoot.transform, -560, 0);
+		var back = Box<TFButtonMessage>(Obj("Button_Back", uiRoot.transform, -560, 330), 100, 100, 1);
+		back.target = game;
+		back.functionName = "ZoomOut";
+		ui.AddComponent<SaveCharacter>();
 		interaction.delayedAtlases = new[] { Obj("PaintAtlas").AddComponent<UIAtlas>() };
 		interaction.delayedAtlasPaths = new[] { "Textures/GUI/GUI_Paint" };
 		ui.AddComponent<ClearCharacter>();
@@ -210,8 +218,6 @@ public static class BoxExample
 		dish.AddComponent<MeshRenderer>().material = Mat("dish");
 		dish.AddComponent<RotateDish>();
 		BuildCharacter();
-		var uiRoot = Obj("UIRoot", null, 0, 0, -3);
-		uiRoot.transform.localScale = Vector3.one * PixelsToWorld;
 		BuildPalette(uiRoot.transform);
 		BuildWheel(uiRoot.transform);
 	}
@@ -302,6 +308,13 @@ public static class BoxExample
 		EngineHost.Step();
 	}
 
+	// A tap on a body part's collider to zoom in, or on the back button to zoom out, then the frames of the zoom.
+	public static void Zoom(string tapped)
+	{
+		Touch(GameObject.Find(tapped).transform.position);
+		EngineHost.RunSeconds(0.6f);
+	}
+
 	public static int Painted(string part, Color32 color)
 	{
 		var tex = (Texture2D)GameObject.Find(part).GetComponent<Renderer>().material.GetTexture("_MainTex");
@@ -329,23 +342,28 @@ public static class BoxExample
 		Console.WriteLine("Play: " + Follow(() => Application.loadedLevel == 3));
 		EngineHost.RunSeconds(3.5f);
 		Console.WriteLine("box: slid in with " + AnimateBox.currAnim + ", buttons " + (GameObject.Find("Button_Pattern") != null ? "shown" : "hidden"));
-		Game.gameState = GameState.ZoomedInHead;
-		var red = new Color32(230, 40, 40, 255);
-		GameObject.Find("UI").GetComponent<UserInteraction>().SetColorFromPaletteA(red);
-		Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
-		Console.WriteLine("paint: " + Painted("Head", red) + " head pixels red");
+		Zoom("HeadCollider");
+		Console.WriteLine("zoom: " + Game.gameState + ", camera at " + UnityEngine.Camera.main.transform.position + ", pose " + string.Join(" ", CharacterAnimation.anim.Cast<AnimationState>().Where(a => a.enabled).Select(a => a.name)));
 		var button = GameObject.Find("ColorArm_2").transform.Find("ColorPickerButton_3");
 		Touch(button.position);
 		Color32 chosen = UnityEngine.Object.FindObjectOfType<LinePaint>().color;
-		Touch(new Vector3(0, 0.45f, -1));
-		Console.WriteLine("palette: tapped " + button.parent.name + "/" + button.name + ", tap painted " + Painted("Head", chosen) + " pixels of " + chosen);
-		var save = GameObject.Find("UI").AddComponent<SaveCharacter>();
-		foreach (string part in new[] { "Head", "Body", "ArmL", "ArmR", "Legs" })
-			save.Save(part);
-		EngineHost.Step();
-		Console.WriteLine("saved: " + string.Join(", ", Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Personal)).Select(Path.GetFileName).OrderBy(f => f)));
+		Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
+		Console.WriteLine("paint: tapped " + button.parent.name + "/" + button.name + ", the stroke painted " + Painted("Head", chosen) + " head pixels of " + chosen
+			+ ", then the character reacts with " + string.Join(" ", CharacterAnimation.anim.Cast<AnimationState>().Where(a => a.enabled).Select(a => a.name)));
+		Zoom("Button_Back");
+		Zoom("ArmLCollider");
+		Touch(new Vector3(-0.3f, 0.08f, -1), new Vector3(-0.3f, 0.15f, -1), new Vector3(-0.3f, 0.22f, -1));
+		Console.WriteLine("arm: " + Game.gameState + ", the stroke painted " + Painted("ArmL", chosen) + " pixels");
+		Zoom("Button_Back");
+		Console.WriteLine("back: " + Game.gameState + ", saved " + string.Join(", ", Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Personal)).Select(Path.GetFileName).OrderBy(f => f)));
+		Touch(new Vector3(0, 0.15f, -1), new Vector3(0.1f, 0.15f, -1), new Vector3(0.2f, 0.15f, -1));
+		Console.WriteLine("turn: character at " + GameObject.Find("Character").transform.eulerAngles.y + " degrees, dish at " + GameObject.Find("cylinder").transform.eulerAngles.y);
 		Application.LoadLevel("EmptySceneBeforeMenu");
-		Console.WriteLine("back: " + Follow(() => Application.loadedLevelName == "MenuScene"));
+		Console.WriteLine("home: " + Follow(() => Application.loadedLevelName == "MenuScene"));
+		UnityEngine.Camera.main.SendMessage("ButtonPlay", GameObject.Find("PlayButton"));
+		Console.WriteLine("Play: " + Follow(() => Application.loadedLevel == 3));
+		EngineHost.RunSeconds(3.5f);
+		Console.WriteLine("loaded: " + Painted("Head", chosen) + " head and " + Painted("ArmL", chosen) + " arm pixels of " + chosen);
 		Console.WriteLine("script exceptions: " + EngineHost.Exceptions.Count);
 		foreach (Exception e in EngineHost.Exceptions)
 			Console.WriteLine("  " + e.GetType().Name + ": " + e.Message);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The box game's input, on the main camera: while enabled it turns the mouse into the touch library's gestures, sent as
-// "Tap", "Drag" and "LongPress" messages to the object under the pointer when it went down.
+// "Tap", "Drag" and "LongPress" messages to the object under the pointer when it went down. Those on the character (its parts
+// and face parts) go to the game, which zooms, turns or hands them on to the zoomed part.
 public class InputManager : MonoBehaviour {
 
 	public float dragThreshold = 5f;
@@ -14,6 +15,11 @@ public class InputManager : MonoBehaviour {
 	private float pressTime;
 	private bool isDragging;
 	private bool longPressed;
+	private Game game;
+
+	void Start () {
+		game = GameObject.Find("GameState").GetComponent<Game>();
+	}
 
 	public void EnableInput () {
 		inputEnabled = true;
@@ -64,6 +70,7 @@ public class InputManager : MonoBehaviour {
 		touchEvent.gesture.StartPosition = startPosition;
 		touchEvent.gesture.DeltaMove = position - lastPosition;
 		lastPosition = position;
-		item.SendMessage(message, touchEvent, SendMessageOptions.DontRequireReceiver);
+		GameObject receiver = item.GetComponent<LinePaint>() != null || item.GetComponent<StampPaintBase>() != null ? game.gameObject : item;
+		receiver.SendMessage(message, touchEvent, SendMessageOptions.DontRequireReceiver);
 	}
 }

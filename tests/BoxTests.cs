@@ -307,9 +307,6 @@ public class BoxTests : BoxTest
 		Assert.Equal(Color.white, head.GetPixel(3, 3));
 		EngineHost.RunSeconds(0.6f);
 		Assert.NotNull(GameObject.Find("Button_Pattern"));
-		GameObject.Find("Character").transform.rotation = Quaternion.Euler(0, 40, 0);
-		EngineHost.Step();
-		Assert.Equal(40, GameObject.Find("cylinder").transform.eulerAngles.y, 2);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -372,27 +369,38 @@ public class BoxTests : BoxTest
 		Assert.Equal(new[] { "Blink_1" }, Playing(eye.GetComponent<Animation>()));
 		EngineHost.RunSeconds(0.4f);
 		Assert.Equal(new[] { expression.Replace("_", "Reverse_") }, Playing(mouth.GetComponent<Animation>()));
-		character.PlayStartRotation();
+		Action<float> pointer = x => { EngineHost.SetMousePosition(Camera.main.WorldToScreenPoint(new Vector3(x, 0.15f, -1))); EngineHost.Step(); };
+		pointer(0);
+		EngineHost.SetMouseButton(0, true);
+		pointer(0);
+		pointer(0.1f);
 		Assert.True(character.isRotating);
 		string start = Playing(rig).Single(n => n.StartsWith("Rotate"));
 		string face = new Dictionary<string, string> { { "Rotate1Start", "Disappointed_1" }, { "Rotate2Start", "Proud_1" }, { "Rotate3Start", "Pleased_1" } }[start];
 		Assert.Equal(new[] { face }, Playing(mouth.GetComponent<Animation>()));
 		EngineHost.RunSeconds(1.1f);
 		Assert.Contains(start.Replace("Start", "Loop"), Playing(rig));
-		character.PlayRotationReaction();
+		EngineHost.SetMouseButton(0, false);
+		pointer(0.1f);
 		Assert.False(character.isRotating);
 		Assert.Contains(Playing(rig), n => n.StartsWith("RotateReaction"));
-		Game.gameState = GameState.ZoomedInBody;
-		character.PlayCharacterPose();
+		Assert.Equal(340, character.transform.eulerAngles.y, 2);
+		Assert.Equal(340, GameObject.Find("cylinder").transform.eulerAngles.y, 2);
+		BoxExample.Touch(GameObject.Find("BodyCollider").transform.position);
+		Assert.True(character.isZooming && Game.gameState == GameState.ZoomedInBody);
+		EngineHost.RunSeconds(0.6f);
+		Assert.False(character.isZooming);
+		Assert.Equal(new Vector3(0, 0.15f, -4), Camera.main.transform.position);
 		Assert.Equal(new[] { "PoseChestStart" }, Playing(rig));
 		character.FreezeAnimationInPose("Chest");
 		Assert.True(character.isFrozen && rig.IsPlaying("PoseChestFreeze"));
 		character.ResumeAnimation();
 		Assert.False(character.isFrozen || rig.isPlaying);
-		character.StopCharacterPose(GameState.ZoomedInBody);
-		Assert.Equal(new[] { "PoseChestStop" }, Playing(rig));
-		Game.gameState = GameState.ZoomedInLegs;
-		character.PlayCharacterPose();
+		BoxExample.Zoom("Button_Back");
+		Assert.Contains("PoseChestStop", Playing(rig));
+		Assert.Equal(new Vector3(0, 0, -5), Camera.main.transform.position);
+		BoxExample.Zoom("LegRCollider");
+		Assert.Equal(GameState.ZoomedInLegs, Game.gameState);
 		Assert.Equal(new[] { "PoseLegsLoop" }, Playing(rig));
 		Assert.Empty(EngineHost.Exceptions);
 	}
@@ -411,13 +419,14 @@ public class BoxTests : BoxTest
 	public void B6_DragPaintsTheZoomedPartAndFacePartsLandOnTheHeadInOrder()
 	{
 		ToGame();
-		Game.gameState = GameState.ZoomedInHead;
+		BoxExample.Zoom("HeadCollider");
 		Find<UserInteraction>("UI").SetColorFromPaletteA(Red);
 		BoxExample.Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
 		Assert.InRange(BoxExample.Painted("Head", Red), 64 * 30, 64 * 50);
 		Assert.Equal(0, BoxExample.Painted("Body", Red));
 		Assert.Equal("Head", Game.editedBodyPart);
-		Assert.True(CharacterAnimation.anim.IsPlaying("PoseHeadFreeze"));
+		Assert.False(Find<CharacterAnimation>("Character").isFrozen);
+		Assert.Contains(Playing(CharacterAnimation.anim), n => n.StartsWith("PoseHeadReaction") || n.StartsWith("PoseReaction"));
 		var eye = PlaceStamp("Eye_1", new Vector3(0.05f, 0.1f, -2));
 		var mouth = PlaceStamp("Mouth_1", new Vector3(0, 0.05f, -2));
 		Assert.Equal(new object[] { eye, mouth }, FaceStamps.faceStamps.ToArray());
@@ -435,17 +444,17 @@ public class BoxTests : BoxTest
 		ToGame();
 		Find<UserInteraction>("UI").SetColorFromPaletteA(Red);
 		Action paintHead = () => BoxExample.Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
-		Game.gameState = GameState.ZoomedInBody;
+		BoxExample.Zoom("BodyCollider");
 		paintHead();
-		Game.gameState = GameState.ZoomedInHead;
+		BoxExample.Zoom("Button_Back");
+		BoxExample.Touch(GameObject.Find("HeadCollider").transform.position);
+		paintHead();
+		BoxExample.Touch(new Vector3(0, 0.5f, -1));
+		EngineHost.RunSeconds(0.6f);
 		Game.menuState = MenuState.Top;
 		paintHead();
 		Game.menuState = MenuState.None;
-		Find<CharacterAnimation>("Character").ZoomStarted();
-		paintHead();
-		BoxExample.Touch(new Vector3(0, 0.5f, -1));
 		Assert.Equal(0, BoxExample.Painted("Head", Red) + BoxExample.Painted("Body", Red));
-		Find<CharacterAnimation>("Character").ZoomEnded();
 		BoxExample.Touch(new Vector3(0, 0.5f, -1));
 		Assert.Equal(2 * 64, BoxExample.Painted("Head", Red));
 		Assert.Empty(EngineHost.Exceptions);
@@ -455,7 +464,7 @@ public class BoxTests : BoxTest
 	public void Paint_LegsStayOnTheLegTheDragStartedOn()
 	{
 		ToGame();
-		Game.gameState = GameState.ZoomedInLegs;
+		BoxExample.Zoom("LegLCollider");
 		Find<UserInteraction>("UI").SetColorFromPaletteA(Red);
 		BoxExample.Touch(new Vector3(-0.1f, -0.35f, -1), new Vector3(-0.1f, -0.3f, -1), new Vector3(0.1f, -0.3f, -1), new Vector3(0.1f, -0.25f, -1));
 		Assert.True(BoxExample.Painted("LegL", Red) > 0);
@@ -466,7 +475,7 @@ public class BoxTests : BoxTest
 	public void FaceParts_OffTheFaceAreThrownAwayAndTheMenuHidesAtTheMost()
 	{
 		ToGame();
-		Game.gameState = GameState.ZoomedInHead;
+		BoxExample.Zoom("HeadCollider");
 		Find<UserInteraction>("UI").maxFaceparts = 2;
 		var lost = PlaceStamp("Nose_1", new Vector3(-1.2f, -0.5f, -2));
 		EngineHost.Step();
@@ -545,7 +554,7 @@ public class BoxTests : BoxTest
 	{
 		SystemInfo.systemMemorySize = 100;
 		ToGame();
-		Game.gameState = GameState.ZoomedInHead;
+		BoxExample.Zoom("HeadCollider");
 		Find<UserInteraction>("UI").SetColorFromPaletteA(Red);
 		BoxExample.Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
 		int painted = BoxExample.Painted("Head", Red);
@@ -555,10 +564,9 @@ public class BoxTests : BoxTest
 		var stamps = new Texture2D(8, 8);
 		stamps.SetPixels(Enumerable.Repeat(new Color(0, 0, 1, 1), 64).ToArray());
 		Graphics.Blit(stamps, (RenderTexture)PartTexture("LegR", "_Current"));
-		var save = GameObject.Find("UI").AddComponent<SaveCharacter>();
-		save.Save("Head");
-		save.Save("Legs");
-		EngineHost.Step();
+		BoxExample.Zoom("Button_Back");
+		BoxExample.Zoom("LegRCollider");
+		BoxExample.Zoom("Button_Back");
 		string docs = Path.Combine(Home, "Documents");
 		Assert.Equal(new[] { "Char_Faceparts.txt", "Head_paint.png", "Head_stamps.lzf", "LegL_paint.png", "LegL_stamps.lzf", "LegR_paint.png", "LegR_stamps.lzf" },
 			Directory.GetFiles(docs).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
@@ -577,6 +585,12 @@ public class BoxTests : BoxTest
 		var back = new Texture2D(rt.width, rt.height);
 		back.ReadPixels(new Rect(0, 0, rt.width, rt.height), 0, 0);
 		Assert.Equal(new Color32(0, 0, 255, 255), back.GetPixels32()[rt.width * 5 + 7]);
+		BoxExample.Zoom("HeadCollider");
+		Find<UserInteraction>("UI").SetColorFromPaletteA(Color.blue);
+		BoxExample.Touch(new Vector3(0, 0.45f, -1));
+		Assert.Equal(2 * 64, BoxExample.Painted("Head", Color.blue));
+		PlaceStamp("Mouth_1", new Vector3(0, 0.05f, -2));
+		Assert.Equal(2, FaceStamps.faceStamps.Count);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
