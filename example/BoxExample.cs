@@ -14,6 +14,7 @@ public static class BoxExample
 	public static readonly Vector3[] PartPositions = { new Vector3(0, 0.5f, 0), new Vector3(0, 0.15f, 0), new Vector3(-0.3f, 0.15f, 0),
 		new Vector3(0.3f, 0.15f, 0), new Vector3(-0.1f, -0.3f, 0), new Vector3(0.1f, -0.3f, 0) };
 	public static readonly string[] FaceParts = { "Eye_1", "Eye_2", "Eye_3", "Eyebrow_1", "Nose_1", "Nose_2", "Mouth_1", "Mouth_2", "Mouth_3" };
+	public static readonly string[] StampButtons = { "Eye_1", "Eye_2", "Nose_1", "Mouth_1" };
 	public static readonly string[] BoxClips = { "Intro_BowHandLap", "Intro_BowHandSide", "Intro_Namaste", "Intro_StretchArms", "Intro_StretchBody",
 		"Intro_StretchLegs", "Intro_WaveFinger", "Intro_WaveHand", "Ending_DoubleHandWave", "Ending_GrumpyHand", "Ending_Hand",
 		"Ending_HandWave", "Ending_SadWave", "Ending_Salute" };
@@ -200,6 +201,8 @@ public static class BoxExample
 		tap.functionName = "SwitchToNextBoxTexture";
 		interaction.buttons = new[] { pattern };
 		interaction.faceStampsMenu = Obj("FaceStampsMenu", uiRoot.transform, -560, 0);
+		for (int i = 0; i < StampButtons.Length; i++)
+			Box<FaceStampButton>(Obj("Button_" + StampButtons[i], interaction.faceStampsMenu.transform, 0, 180 - 120 * i), 100, 100, 1).prefabName = StampButtons[i];
 		var back = Box<TFButtonMessage>(Obj("Button_Back", uiRoot.transform, -560, 330), 100, 100, 1);
 		back.target = game;
 		back.functionName = "ZoomOut";
@@ -350,6 +353,9 @@ public static class BoxExample
 		Touch(new Vector3(0, 0.42f, -1), new Vector3(0, 0.5f, -1), new Vector3(0, 0.58f, -1));
 		Console.WriteLine("paint: tapped " + button.parent.name + "/" + button.name + ", the stroke painted " + Painted("Head", chosen) + " head pixels of " + chosen
 			+ ", then the character reacts with " + string.Join(" ", CharacterAnimation.anim.Cast<AnimationState>().Where(a => a.enabled).Select(a => a.name)));
+		var menuEye = GameObject.Find("Button_Eye_1").transform.position;
+		Touch(menuEye, menuEye + new Vector3(0.1f, 0, 0), new Vector3(0.05f, 0.2f, -1));
+		Console.WriteLine("face part: " + string.Join(", ", FaceStamps.faceStamps.Cast<GameObject>().Select(f => f.name + " on " + f.transform.parent.name)));
 		Zoom("Button_Back");
 		Zoom("ArmLCollider");
 		Touch(new Vector3(-0.3f, 0.08f, -1), new Vector3(-0.3f, 0.15f, -1), new Vector3(-0.3f, 0.22f, -1));
@@ -363,7 +369,7 @@ public static class BoxExample
 		UnityEngine.Camera.main.SendMessage("ButtonPlay", GameObject.Find("PlayButton"));
 		Console.WriteLine("Play: " + Follow(() => Application.loadedLevel == 3));
 		EngineHost.RunSeconds(3.5f);
-		Console.WriteLine("loaded: " + Painted("Head", chosen) + " head and " + Painted("ArmL", chosen) + " arm pixels of " + chosen);
+		Console.WriteLine("loaded: " + Painted("Head", chosen) + " head and " + Painted("ArmL", chosen) + " arm pixels of " + chosen + ", face parts " + string.Join(", ", FaceStamps.faceStamps.Cast<GameObject>().Select(f => f.name)));
 		Console.WriteLine("script exceptions: " + EngineHost.Exceptions.Count);
 		foreach (Exception e in EngineHost.Exceptions)
 			Console.WriteLine("  " + e.GetType().Name + ": " + e.Message);

@@ -72,16 +72,11 @@ public abstract class BoxTest : StandInTest, IDisposable
 		return done();
 	}
 
-	// A face part as the face-part menu hands it over: made under the finger, its drag begun, then dragged up onto the head.
+	// A face part dragged out of its button in the face-part menu to start, then up onto the head.
 	protected static GameObject PlaceStamp(string name, Vector3 start, float up = 0.1f)
 	{
-		var stamp = (GameObject)Object.Instantiate(Resources.Load("Prefabs/" + name));
-		stamp.name = name;
-		stamp.transform.position = start;
-		stamp.GetComponent<FaceStampPaint>().Setup();
-		stamp.GetComponent<FaceStampPaint>().DragStarted(Camera.main.WorldToScreenPoint(start));
-		BoxExample.Touch(start, start + new Vector3(0, up / 2, 0), start + new Vector3(0, up, 0));
-		return stamp;
+		BoxExample.Touch(GameObject.Find("Button_" + name).transform.position, start, start + new Vector3(0, up, 0));
+		return GameObject.Find(name);
 	}
 
 	protected static Texture PartTexture(string path, string property)
