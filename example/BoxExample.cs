@@ -206,6 +206,7 @@ public static class BoxExample
 		var back = Box<TFButtonMessage>(Obj("Button_Back", uiRoot.transform, -560, 330), 100, 100, 1);
 		back.target = game;
 		back.functionName = "ZoomOut";
+		Obj("CameraFade").AddComponent<CameraFade>().fadePlane = Obj("FadePlane", uiRoot.transform).AddComponent<UISprite>();
 		ui.AddComponent<SaveCharacter>();
 		interaction.delayedAtlases = new[] { Obj("PaintAtlas").AddComponent<UIAtlas>() };
 		interaction.delayedAtlasPaths = new[] { "Textures/GUI/GUI_Paint" };
@@ -364,7 +365,7 @@ public static class BoxExample
 		Console.WriteLine("back: " + Game.gameState + ", saved " + string.Join(", ", Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.Personal)).Select(Path.GetFileName).OrderBy(f => f)));
 		Touch(new Vector3(0, 0.15f, -1), new Vector3(0.1f, 0.15f, -1), new Vector3(0.2f, 0.15f, -1));
 		Console.WriteLine("turn: character at " + GameObject.Find("Character").transform.eulerAngles.y + " degrees, dish at " + GameObject.Find("cylinder").transform.eulerAngles.y);
-		Application.LoadLevel("EmptySceneBeforeMenu");
+		GameObject.Find("CameraFade").GetComponent<CameraFade>().FadeOut("EmptySceneBeforeMenu", false);
 		Console.WriteLine("home: " + Follow(() => Application.loadedLevelName == "MenuScene"));
 		UnityEngine.Camera.main.SendMessage("ButtonPlay", GameObject.Find("PlayButton"));
 		Console.WriteLine("Play: " + Follow(() => Application.loadedLevel == 3));

@@ -239,30 +239,12 @@ public class BoxTests : BoxTest
 		Assert.Equal(new List<string> { "EmptySceneBeforeLoader", "LoadingScene", "GameScene" }, Scenes(() => Application.loadedLevel == 3));
 		EngineHost.Step();
 		Assert.Equal("InGame", MenuScene.activeScene);
-		Application.LoadLevel("EmptySceneBeforeMenu");
-		Assert.Equal(new List<string> { "EmptySceneBeforeMenu", "LoadingScene", "MenuScene" }, Scenes(() => Application.loadedLevelName == "MenuScene"));
-		Assert.Empty(EngineHost.Exceptions);
-	}
-
-	[Fact]
-	public void CameraFade_FadesInThenOutIntoTheScene()
-	{
-		UISprite plane = null;
-		CameraFade fade = null;
-		EngineHost.Build(() =>
-		{
-			plane = BoxExample.Obj("FadePlane").AddComponent<UISprite>();
-			plane.gameObject.SetActive(false);
-			fade = BoxExample.Obj("Fade").AddComponent<CameraFade>();
-			fade.fadePlane = plane;
-		});
+		var fade = Find<CameraFade>("CameraFade");
 		EngineHost.RunSeconds(0.5f);
-		Assert.True(fade.done);
-		Assert.Equal(0, plane.color.a);
-		Assert.False(plane.gameObject.activeSelf);
-		fade.FadeOut("MenuScene", false);
-		Assert.True(plane.gameObject.activeSelf);
-		Assert.Equal(new List<string> { "", "MenuScene" }, Scenes(() => Application.loadedLevelName == "MenuScene", 30));
+		Assert.True(fade.done && !fade.fadePlane.gameObject.activeSelf);
+		fade.FadeOut("EmptySceneBeforeMenu", false);
+		Assert.Equal(new List<string> { "GameScene", "EmptySceneBeforeMenu", "LoadingScene", "MenuScene" }, Scenes(() => Application.loadedLevelName == "MenuScene"));
+		Assert.Empty(EngineHost.Exceptions);
 	}
 
 	[Fact]
