@@ -285,6 +285,8 @@ public static class BoxExample
 			Obj("Background", button.transform).AddComponent<UISprite>().color = new Color(i / (float)WheelArms, 0.2f, 0.6f);
 		}
 		wheel.AddComponent<ColorSelectWheelMain>();
+		var hub = Box<TFButtonMessage>(Obj("Button_Wheel", wheel.transform), 80, 80, 1);
+		hub.target = wheel; hub.functionName = "OpenClose";
 	}
 
 	// Mouse input as a finger gives it: press on a world point, move through the others, let go.

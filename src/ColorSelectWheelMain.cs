@@ -11,6 +11,7 @@ public class ColorSelectWheelMain : MonoBehaviour
 	private static int numArms;
 	private static int armsDone;
 	private static UserInteraction userInteractionScript;
+	private bool isOpen;
 
 	void Start()
 	{
@@ -28,6 +29,17 @@ public class ColorSelectWheelMain : MonoBehaviour
 
 		if(Mathf.Abs(rotateSpeed) < 0.01f)
 			rotateSpeed = 0;
+	}
+
+	// The wheel's button: opens a closed wheel and closes an open one, once the arms have stopped.
+	public void OpenClose()
+	{
+		if(isOpening || isClosing)
+			return;
+
+		isOpen = !isOpen;
+		isOpening = isOpen;
+		isClosing = !isOpen;
 	}
 
 	public static void ArmDone()

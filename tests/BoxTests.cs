@@ -430,6 +430,16 @@ public class BoxTests : BoxTest
 	}
 
 	[Fact]
+	public void FaceParts_OfOneKindAreDrawnInTheOrderPlaced()
+	{
+		ToGame();
+		Game.gameState = GameState.ZoomedInHead;
+		var eyes = new[] { PlaceStamp("Eye_3", new Vector3(0.05f, 0.1f, -2)), PlaceStamp("Eye_3", new Vector3(-0.05f, 0.1f, -2)) };
+		EngineHost.Step();
+		Assert.Equal(new[] { 3010, 3020 }, eyes.Select(s => s.GetComponent<Renderer>().material.renderQueue));
+	}
+
+	[Fact]
 	public void Paint_OnlyOnTheZoomedPartAndNotWhileEditingZoomingOrInAMenu()
 	{
 		ToGame();
@@ -499,7 +509,8 @@ public class BoxTests : BoxTest
 		Assert.Null(GameObject.Find("Check_Black"));
 		ColorPickerMain.CenterSelectedColor();
 		Assert.Equal(20, Find<UIPanel>("Panel_DraggableColorPicker").clipRange.x);
-		ColorSelectWheelMain.isOpening = true;
+		var hub = GameObject.Find("Button_Wheel").transform.position;
+		BoxExample.Touch(hub);
 		EngineHost.RunSeconds(1f);
 		Assert.False(ColorSelectWheelMain.isOpening);
 		Assert.Equal(new[] { 90f, 120f, 150f, 180f }, new[] { 0, 9, 10, 11 }.Select(i => Mathf.Round(GameObject.Find("Wheel_Pivot_" + i).transform.eulerAngles.z)));
@@ -512,7 +523,7 @@ public class BoxTests : BoxTest
 			.OrderBy(b => -Mathf.Abs((b.transform.parent.parent.eulerAngles.z + 90) % 360 - 180)).First();
 		BoxExample.Touch(shown.transform.position);
 		Assert.Equal((Color32)shown.transform.Find("Background").GetComponent<UISprite>().color, paint.color);
-		ColorSelectWheelMain.isClosing = true;
+		BoxExample.Touch(hub);
 		EngineHost.RunSeconds(1f);
 		Assert.False(ColorSelectWheelMain.isClosing);
 		Assert.All(Object.FindObjectsOfType<ColorSelectWheelArm>(), a => Assert.Equal(90, a.transform.parent.eulerAngles.z, 2));

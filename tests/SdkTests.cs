@@ -107,6 +107,24 @@ public class SdkTests : BoxTest
 			Calls(BoxExample.Bridge, "OpenWebView").Single());
 	}
 
+	// Android calls the names it was handed back on the "Native" object with one string, as UnitySendMessage does.
+	[Fact]
+	public void Sdk_WebViewAppearAndDisappearCallbacksSetAndClearTheirFlags()
+	{
+		var native = Start();
+		native.OpenParentsWebView("http://127.0.0.1/for-parents/box");
+		native.OpenWebView("http://127.0.0.1/promo");
+		native.OpenNativeWebView("http://127.0.0.1/page");
+		var seen = new List<string>();
+		foreach (object[] call in Calls(BoxExample.Bridge, "OpenWebView"))
+			foreach (int name in new[] { 1, 2 })
+			{
+				GameObject.Find("Native").SendMessage((string)call[name], "");
+				seen.Add(native.isParentsWebViewVisible + " " + native.isPromoWebViewVisible + " " + native.isWebViewVisible);
+			}
+		Assert.Equal(new[] { "True False False", "False False False", "False True False", "False False False", "False False True", "False False False" }, seen);
+	}
+
 	[Fact]
 	public void Sdk_MixpanelEventWithoutPropertiesSendsOnlyTheName()
 	{

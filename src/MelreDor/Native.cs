@@ -728,6 +728,37 @@ namespace MelreDor
             DebugUtil.Log("CloseWebView NOT IMPLEMENTED FOR ANDROID");
         }
 
+        // The web views' appear and disappear callbacks, which Android sends by name to this object.
+        public void InvokeOnWebViewWillAppear(string message)
+        {
+            isWebViewVisible = true;
+        }
+
+        public void InvokeOnWebViewDidDisappear(string message)
+        {
+            isWebViewVisible = false;
+        }
+
+        public void InvokeOnPromoWebViewWillAppear(string message)
+        {
+            isPromoWebViewVisible = true;
+        }
+
+        public void InvokeOnPromoWebViewDidDisappear(string message)
+        {
+            isPromoWebViewVisible = false;
+        }
+
+        public void InvokeOnParentsWebViewWillAppear(string message)
+        {
+            isParentsWebViewVisible = true;
+        }
+
+        public void InvokeOnParentsWebViewDidDisappear(string message)
+        {
+            isParentsWebViewVisible = false;
+        }
+
         public bool isParentalLockVisible
         {
             get

@@ -1,6 +1,7 @@
 // Object.Instantiate's copy (internal): the hierarchy, its components and their fields, with references into the
 // original hierarchy pointing into the copy. Scripts' fields are copied as the engine serializes them (public or
-// [SerializeField], serializable types); the engine parts' own components have all their fields copied.
+// [SerializeField], serializable types); the engine parts' own components have all their fields copied, except that a
+// renderer's copy does not own its materials.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,6 +37,9 @@ namespace UnityEngine
                 foreach (var pair in new List<KeyValuePair<object, object>>(map))
                     if (pair.Key is Component c)
                         CopyFields(c, pair.Value, c.GetType(), map);
+                foreach (object copy in map.Values)
+                    if (copy is Renderer r)
+                        r.instanced = false; // a copy shares the original's materials until its first material read
                 Transform t = root.m_Transform;
                 Transform st = source.m_Transform;
                 if (parent != null)

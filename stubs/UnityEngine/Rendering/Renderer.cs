@@ -7,7 +7,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material[] shared = new Material[0];
-        bool instanced;
+        internal bool instanced;
 
         public bool enabled { get; set; } = true;
         public int sortingOrder;
