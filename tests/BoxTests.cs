@@ -419,10 +419,11 @@ public class BoxTests : BoxTest
 	public void FaceParts_OfOneKindAreDrawnInTheOrderPlaced()
 	{
 		ToGame();
-		Game.gameState = GameState.ZoomedInHead;
-		var eyes = new[] { PlaceStamp("Eye_3", new Vector3(0.05f, 0.1f, -2)), PlaceStamp("Eye_3", new Vector3(-0.05f, 0.1f, -2)) };
+		BoxExample.Zoom("HeadCollider");
+		PlaceStamp("Eye_2", new Vector3(0.05f, 0.1f, -2));
+		PlaceStamp("Eye_2", new Vector3(-0.05f, 0.1f, -2));
 		EngineHost.Step();
-		Assert.Equal(new[] { 3010, 3020 }, eyes.Select(s => s.GetComponent<Renderer>().material.renderQueue));
+		Assert.Equal(new[] { 3010, 3020 }, FaceStamps.faceStamps.Cast<GameObject>().Select(s => s.GetComponent<Renderer>().material.renderQueue));
 	}
 
 	[Fact]
