@@ -42,8 +42,7 @@ public class Game : MonoBehaviour {
 		if(gameState != GameState.EditCharacter){
 			if(IsZoomedPart(touchEvent.item)) touchEvent.item.SendMessage("Tap", touchEvent, SendMessageOptions.DontRequireReceiver);
 		}else if(!charAnim.isZooming && touchEvent.item.GetComponent<LinePaint>() != null){
-			//the body part is the name of the object, sans the string "Collider", as LinePaint takes it.
-			editedBodyPart = touchEvent.item.name.Replace("Collider", "");
+			editedBodyPart = PartOf(touchEvent.item);
 			gameState = stateForPart[editedBodyPart];
 			GameObject.Find(editedBodyPart).collider.enabled = true;
 			StartCoroutine(Zoom(new Vector3(touchEvent.item.transform.position.x, touchEvent.item.transform.position.y, cameraPosition.z + zoomDistance)));
@@ -84,8 +83,12 @@ public class Game : MonoBehaviour {
 		if(gameState != GameState.EditCharacter) charAnim.PlayCharacterPose();
 	}
 
-	//the face parts lie on the head.
 	private bool IsZoomedPart (GameObject item) {
-		return stateForPart[item.GetComponent<LinePaint>() != null ? item.name.Replace("Collider", "") : "Head"] == gameState;
+		return stateForPart[PartOf(item)] == gameState;
+	}
+
+	//the body part is the name of the object, sans the string "Collider", as LinePaint takes it; the face parts lie on the head.
+	private string PartOf (GameObject item) {
+		return item.GetComponent<LinePaint>() != null ? item.name.Replace("Collider", "") : "Head";
 	}
 }
