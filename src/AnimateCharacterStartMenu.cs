@@ -31,7 +31,7 @@ public class AnimateCharacterStartMenu : MonoBehaviour {
 			}			
 									
 			// Get animation (and remove it from list)
-			int animToUse = UnityEngine.Random.Range(0, (LoadCharacter_StartMenu.idleAnimations.Count-1));
+			int animToUse = UnityEngine.Random.Range(0, LoadCharacter_StartMenu.idleAnimations.Count);
 			animControl.Play3D(LoadCharacter_StartMenu.idleAnimations[animToUse], false);
 			LoadCharacter_StartMenu.idleAnimations.RemoveAt(animToUse);
 			

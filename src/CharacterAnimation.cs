@@ -483,6 +483,8 @@ public class CharacterAnimation : MonoBehaviour {
 	
 	public void PlayRotationReaction() {
 		string revRotationExpr = rotationExpr.Split('_')[0] + "Reverse_" + rotationExpr.Split('_')[1];
+		animControl.AnimateEyes(revRotationExpr);
+		animControl.AnimateMouth(revRotationExpr);
 		isRotating = false;
 		playingReaction = true;
 		animControl.Play3D(rotationReactionAnimations[UnityEngine.Random.Range(0, rotationReactionAnimations.Length)]);

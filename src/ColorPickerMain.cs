@@ -81,7 +81,10 @@ public class ColorPickerMain : MonoBehaviour
 		
 		oldShadowId = id;
 		
+		colorShadow[id].transform.parent = selectedColorObj.transform;
+		colorShadow[id].transform.localPosition = Vector3.zero;
 		colorShadow[id].transform.localScale = orgScale[id];
+		colorShadow[id].SetActive(true);
 	
 		if(selectColor.r + selectColor.g + selectColor.b < 0.2f) //if the color is dark
 		{

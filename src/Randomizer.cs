@@ -92,7 +92,8 @@ public class Randomizer {
     {
         int _r = randomNr(min, max);
 
-        if (_lastNumber != -999999)
+        // A range of one value has nothing else to draw, so it repeats.
+        if (_lastNumber != -999999 && min != max)
         {
             while (_r == _lastNumber)
             {
@@ -121,11 +122,11 @@ public class Randomizer {
 	protected int randomNr (int Lowerbound, int Upperbound){  
 		float range;
 		float theResult; 
-		range = (float)Upperbound - Lowerbound;
-		// Scales a uniform float across the range and rounds it, e.g. 1 to 8 with Random.value 0.6
-		// gives 5.2, which becomes 5.
-		theResult  =(range * Random.value) + Lowerbound;
-		theResult  = Mathf.Round(theResult ); 
+		range = Mathf.Abs((float)Upperbound - Lowerbound);
+		// Scales a uniform float across one more than the range and floors it, so each value gets an
+		// equal share, e.g. 1 to 8 with Random.value 0.6 gives 5.8, which becomes 5.
+		theResult  =((range + 1) * Random.value) + Mathf.Min(Lowerbound, Upperbound);
+		theResult  = Mathf.Min(Mathf.Floor(theResult ), Mathf.Max(Lowerbound, Upperbound)); 
 		return((int)theResult);
 	}
 
@@ -133,7 +134,7 @@ public class Randomizer {
     {
         // Splits the text at '.', e.g. 3.14159 with decimals 2 keeps "14" and returns 314, while
         // 2.5 with decimals 3 pads to "500" and returns 2500.
-        string[] parts = initialValue.ToString().Split('.');        
+        string[] parts = initialValue.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');        
         int nrDecimals;
         try
         {

@@ -27,12 +27,13 @@ public class RescalingProcess : MonoBehaviour {
 			Debug.Log(count + ": " +path);
 			var www = new WWW("file:///" + path);
 			yield return www;
-			Texture2D text = new Texture2D(www.texture.width, www.texture.height);
+			Texture2D text = new Texture2D(2, 2);
 			www.LoadImageIntoTexture(text);
 			// RoundToInt rounds halves to even, so a 1025-pixel side and a 1023-pixel side both
 			// become 512.
 			TextureScale.Bilinear(text, Mathf.RoundToInt(text.width*0.5f), Mathf.RoundToInt(text.height*0.5f));
 			var bytes = text.EncodeToPNG();
+			Destroy(text);
 			www.Dispose();
 			File.Delete(path);
 			File.WriteAllBytes(path, bytes); 

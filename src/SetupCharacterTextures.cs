@@ -67,8 +67,10 @@ public class SetupCharacterTextures : MonoBehaviour {
 	void CreateRenderTexture(RenderTexture rt){
 		rt.Create();
 		GL.PushMatrix ();
+		RenderTexture oldActive = RenderTexture.active;
 		RenderTexture.active = rt;
 		GL.Clear(false, true, new Color(0,0,0,0));
+		RenderTexture.active = oldActive;
 		GL.PopMatrix ();
 	}
 }

@@ -51,7 +51,7 @@ public class LoadCharacter : MonoBehaviour {
 		string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 		path = path+"/"+part+"_paint.png";
 		if(Application.platform == RuntimePlatform.WindowsWebPlayer){
-			path = path+"\\"+part+"_paint.png";
+			path = path.Replace("/"+part, "\\"+part);
 		}
 		if(File.Exists(path))
 		{
@@ -67,7 +67,7 @@ public class LoadCharacter : MonoBehaviour {
 		string path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
 		path = path+"/"+part+"_stamps.lzf";
 		if(Application.platform == RuntimePlatform.WindowsWebPlayer){
-			path = path+"\\"+part+"_paint.png";
+			path = path.Replace("/"+part, "\\"+part);
 		}
 		if(File.Exists(path))
 		{

@@ -78,6 +78,7 @@ public class SaveCharacter : MonoBehaviour {
 		tex = texture.GetPixels32(); //save to array
 		RenderTexture.active = null;
 		byte[] bytes = texture.EncodeToPNG(); //encode in the main thread.
+		Destroy(texture);
 		pathStamps = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal); 
 		pathStamps = pathStamps+"/"+part+"_stamps.lzf";
 		File.WriteAllBytes(pathStamps, CLZF2.Compress(bytes));

@@ -487,6 +487,7 @@ public class BoxTests : BoxTest
 		var start = GameObject.Find("ColorArm_6").transform.Find("ColorPickerButton_2");
 		Assert.Equal((Color32)BoxExample.PaletteColor(6, 2), paint.color);
 		Assert.Same(start, GameObject.Find("Check_Black").transform.parent);
+		Assert.Same(start, GameObject.Find("ColorShadow_2").transform.parent);
 		var dark = GameObject.Find("ColorArm_1").transform.Find("ColorPickerButton_1");
 		BoxExample.Touch(dark.position);
 		EngineHost.RunSeconds(0.3f);
@@ -494,6 +495,8 @@ public class BoxTests : BoxTest
 		Assert.Same(dark, GameObject.Find("Check_White").transform.parent);
 		Assert.Equal(new Vector3(280, 280, 1), GameObject.Find("Check_White").transform.localScale);
 		Assert.Null(GameObject.Find("Check_Black"));
+		Assert.Same(dark, GameObject.Find("ColorShadow_1").transform.parent);
+		Assert.Null(GameObject.Find("ColorShadow_2"));
 		ColorPickerMain.CenterSelectedColor();
 		Assert.Equal(20, Find<UIPanel>("Panel_DraggableColorPicker").clipRange.x);
 		var hub = GameObject.Find("Button_Wheel").transform.position;

@@ -112,6 +112,22 @@ public class HotelPropsUiTests : HotelPropsTest
 	}
 
 	[Fact]
+	public void H15_TheBoardsRandomizerDrawsEachValueAlike_RepeatsARangeOfOne_AndNormalizesUnderACommaLocale()
+	{
+		var counts = new int[9];
+		var rnd = new Randomizer(1, 8);
+		for (int i = 0; i < 8000; i++)
+			counts[rnd.getRandom(true)]++;
+		Assert.All(counts.Skip(1), n => Assert.InRange(n, 850, 1150));
+		var one = new Randomizer(4, 4);
+		Assert.True(System.Threading.Tasks.Task.Run(() => one.getSemi() + one.getSemi()).Wait(2000));
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try { Assert.Equal(250, Randomizer.normalizeFloat(2.5f, 2)); }
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
+	[Fact]
 	public void H15_WithTheBackendDownTheAlertShows_AndNoBannerOrIcons()
 	{
 		var backend = new CrossPromoBackend.CrossPromoServer(port: 0, gamesFile: null);
