@@ -440,11 +440,13 @@ public class HotelPropsTests : HotelPropsTest
 		Shower shower = null;
 		PickController kid = null, button = null;
 		Shampoo shampoo = null;
+		Container stand = null;
 		Open(() =>
 		{
 			shower = MakeShower();
 			kid = Kid(121, 3.5f);
 			shampoo = MakeShampoo();
+			stand = MakeSlot("WigStand", null, new Vector3(114, 10, 0), TagName.CharHat);
 			button = Button<StartShowerFromButton>("ShowerButton", 108, 9).GetComponent<PickController>();
 			button.GetComponent<StartShowerFromButton>().targetShower = shower;
 		});
@@ -467,6 +469,10 @@ public class HotelPropsTests : HotelPropsTest
 		Assert.False(shower.isOn || Playing("shower water running - loop"));
 		Lather(shampoo, kid);
 		Assert.Equal(1, HatOf(kid).childCount);
+		Hold(shampoo, stand.transform.position, 0.1f);   // a hat slot at the top of the scene
+		Assert.Equal(1, stand.transform.childCount);
+		To(shampoo, Away);
+		Drop();
 	}
 
 	[Fact]
@@ -912,6 +918,34 @@ public class HotelPropsTests : HotelPropsTest
 	}
 
 	[Fact]
+	public void H13_EachCallBringsTheNextCar_AfterTheLastTheFirstAgain()
+	{
+		CallCar call = null;
+		DoorCar door = null;
+		Suitcase bag = null;
+		Transform second = null;
+		Open(() =>
+		{
+			call = Garage(out door, out bag);
+			second = Child("Car2", call.carOut, true).transform;
+			var door2 = Button<DoorCar>("CarDoor2", 0, 0);
+			door2.gameObject.AddComponent<Animator>();
+			door2.transform.SetParent(second, false);
+			call.car = new[] { call.car[0], second };
+		});
+		var first = call.car[0];
+		foreach (var (comes, stays) in new[] { (first, second), (second, first), (first, second) })
+		{
+			TapWorld(call.transform.position);
+			EngineHost.RunSeconds(3.1f);
+			Assert.True(Vector3.Distance(comes.position, call.carIn.position) < 0.01f);
+			Assert.Equal(Vector3.zero, stays.localPosition);
+			TapWorld(call.transform.position);
+			EngineHost.RunSeconds(2.1f);
+		}
+	}
+
+	[Fact]
 	public void H13_PinkCarStaysOnItsRoad_AndItsDriverCannotHoldThings()
 	{
 		PinkCar pink = null;
@@ -997,8 +1031,10 @@ public class HotelPropsTests : HotelPropsTest
 		EngineHost.SetAxis("Mouse X", 0);
 		EngineHost.SetAxis("Mouse Y", -1);
 		EngineHost.Step(2);
-		Assert.Equal(10, Signed(wheel.transform.eulerAngles.z), 3);
+		Assert.Equal(-20, Signed(wheel.transform.eulerAngles.z), 3);   // turned on from where it was
 		Assert.True(Playing("ship wheel"));
+		// the loop plays on from the first turn, not restarted each frame
+		Assert.True(Object.FindObjectsOfType<AudioController>().Single(a => a.name == "eff_ship wheel").GetComponent<AudioSource>().time > 0.07f);
 		EngineHost.SetAxis("Mouse Y", 0);
 		Release(Screen(wheel.transform.position));
 		EngineHost.RunSeconds(0.12f);

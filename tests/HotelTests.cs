@@ -746,6 +746,33 @@ public class HotelTests : StandInTest
 	}
 
 	[Fact]
+	public void Shoes_OnARackOrLooseAndInAndOutOfABox_NeedNoWearer()
+	{
+		HotelExample.Start();
+		To(Area.Hallway);
+		Shoe loose = null; Container box = null;
+		EngineHost.Build(() =>
+		{
+			var rack = MakeSlot("ShoeRack", null, new Vector3(118, 9, 0), TagName.NONE);
+			box = MakeSlot("ShoeBox", null, new Vector3(112, 9, 0), TagName.NONE);
+			foreach (var parent in new[] { rack.transform, null })
+			{
+				var shoe = loose = MakeItem("Shoe", parent == null ? new Vector3(106, 9, 0) : parent.position, 40, TagName.NONE).gameObject.AddComponent<Shoe>();
+				shoe.transform.SetParent(parent);
+				shoe.leftShoeOn = Add<SpriteRenderer>("leftOn", shoe.transform); shoe.rightShoeOn = Add<SpriteRenderer>("rightOn", shoe.transform);
+				shoe.leftShoeOff = Add<SpriteRenderer>("leftOff", shoe.transform); shoe.rightShoeOff = Add<SpriteRenderer>("rightOff", shoe.transform);
+			}
+		});
+		EngineHost.Step();
+		DragItemTo(loose.GetComponent<PickController>(), box.transform.position);
+		Assert.Same(box.transform, loose.transform.parent);
+		DragItemTo(loose.GetComponent<PickController>(), new Vector3(108, 9, 0));
+		Assert.Null(loose.transform.parent);
+		Assert.True(loose.leftShoeOff.enabled && !loose.leftShoeOn.enabled);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	[Fact]
 	public void Hangers_SnapToTheRailWithItsDepth_AlsoAfterAReset()
 	{
 		var h = HotelExample.Start();

@@ -121,7 +121,8 @@ namespace Zalmera
             canCallCar = true;
 
             car[i].localPosition = Vector3.zero;
-            if (i > 2)
+            i++;
+            if (i >= car.Length)
             {
                 i = 0;
             }

@@ -19,7 +19,7 @@ namespace Zalmera
 			{
 				SoundManager.Instance.Play(SoundManager.SoundType.Effect, "hit target with canon ball", 1.0f, false, false, true, 0);
 				
-				ParticleSystem _ps = Instantiate(ps, coll.transform.position, new Quaternion(0, 0, 0, 0)) as ParticleSystem;
+				ParticleSystem _ps = Instantiate(ps, coll.transform.position, Quaternion.identity) as ParticleSystem;
 				_ps.gameObject.SetActive(true);
 			}
 		}

@@ -28,7 +28,7 @@ namespace Zalmera {
                 SoundManager.Instance.Play(SoundManager.SoundType.Effect, "feather dust brush");
 
                 lastContainer = cont;
-                Instantiate(ps, lastContainer.transform.position, new Quaternion(0, 0, 0, 0));
+                Instantiate(ps, lastContainer.transform.position, Quaternion.identity);
                 Invoke("DestroySpiderWeb", .5f);
             }
         }

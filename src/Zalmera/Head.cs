@@ -13,10 +13,10 @@ namespace Zalmera{
 			box.SetActive(false);
 		}
 		public	void Show(){
-			StartCoroutine(YShow());
+			StartCoroutine("YShow");
 		}
 		public	void Hide(){
-			StopCoroutine(YShow());
+			StopCoroutine("YShow");
 			StartCoroutine(YHide());
 		}
 		public IEnumerator YShow(){

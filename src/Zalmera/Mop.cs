@@ -73,7 +73,7 @@ namespace Zalmera
                     alreadyCalled = true;
                     lastCup = cont;
 
-                    Instantiate(ps, lastCup.transform.position + new Vector3(0, 0, 0), new Quaternion(0, 0, 0, 0));
+                    Instantiate(ps, lastCup.transform.position + new Vector3(0, 0, 0), Quaternion.identity);
                     StopWaterParticle();
 
                     Invoke("CleanCup", 0.5f);

@@ -29,7 +29,7 @@ namespace Zalmera
         {
             // The shampoo is skipped when the slot's great-grandparent is a Container named
             // "showercont" and the Shower on that object's parent is on.
-            if ((cont.transform.parent.parent.parent != null && cont.transform.parent.parent.parent.GetComponent<Container>() != null)
+            if ((cont.transform.parent != null && cont.transform.parent.parent != null && cont.transform.parent.parent.parent != null && cont.transform.parent.parent.parent.GetComponent<Container>() != null)
                 && 
                 (cont.transform.parent.parent.parent.GetComponent<Container>()).name == "showercont"
                 && 

@@ -4,7 +4,7 @@ namespace Zalmera{
 		public	AudioClip audio;
 		private 	PickController pc;
 		// Use this for initialization
-		private	float deltaX,deltaY;
+		private	float deltaX;
 		private	AudioController ac;
 		void Start () {
 			pc = GetComponent<PickController>();
@@ -23,11 +23,10 @@ namespace Zalmera{
 				}
 				return;
 			}
-			StopAudio();
 		
-			deltaY += 5 * Input.GetAxis("Mouse Y");
+			deltaX += 5 * Input.GetAxis("Mouse Y");
 			if(Mathf.Abs(Input.GetAxis("Mouse Y")) > 0.2f){
-				transform.rotation = Quaternion.Euler(0f,0f,-deltaY);
+				transform.rotation = Quaternion.Euler(0f,0f,-deltaX);
 				if(!ac.IsPlaying){
 					ac.Play();
 				}

@@ -42,7 +42,7 @@ namespace Zalmera
 			pc.OnWasDiscarded += HandleWasDiscarded;
 			pc.OnMouseDown += HandleMouseDown;
 			
-			if(transform.parent.GetComponent<Container>() != null)
+			if(transform.parent != null && transform.parent.GetComponent<Container>() != null)
 			{
 				if(!transform.parent.GetComponent<Container>().IsEmpty)
 				{
@@ -50,10 +50,10 @@ namespace Zalmera
 					rightShoePositionOnStart = GetComponent<Shoe>().rightShoeOn.transform.localPosition;
 					
 					currentCharacter = GetComponentInParent<CharController>();
-					currentCharacter.OnChangeState += HandleOnChangeState;
-					ChangeShoeState(currentCharacter.CurrentStance);
 					if(currentCharacter != null)
 					{
+						currentCharacter.OnChangeState += HandleOnChangeState;
+						ChangeShoeState(currentCharacter.CurrentStance);
 						if(currentCharacter.CharType == CharController.CharacterType.BOY || currentCharacter.CharType == CharController.CharacterType.GIRL)
 						{
 							kidOffset = 8;
@@ -84,7 +84,8 @@ namespace Zalmera
 
 		void HandleWasRemoved (Container cont)
 		{
-			currentCharacter.OnChangeState -= HandleOnChangeState;
+			if(currentCharacter != null)
+				currentCharacter.OnChangeState -= HandleOnChangeState;
 			ChangeToFolded();
 		}
 

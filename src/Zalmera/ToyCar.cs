@@ -26,7 +26,7 @@ namespace Zalmera{
 		void HandleWasAccepted (Container con)
 		{
 			isMoving = false;
-			StopCoroutine(YMoveCar());
+			StopCoroutine("YMoveCar");
 			ac.Stop();
 		}
 
@@ -36,7 +36,7 @@ namespace Zalmera{
 				//Check if monster has toy car
 				if(GetComponentInParent<Container>() == null){ 
 					isMoving = true;
-					StartCoroutine(YMoveCar());
+					StartCoroutine("YMoveCar");
 				}
 			}
 		}
@@ -44,7 +44,7 @@ namespace Zalmera{
 		void HandleOnClick ()
 		{
 			isMoving = false;
-			StopCoroutine(YMoveCar());
+			StopCoroutine("YMoveCar");
 			ac.Stop();
 
 		}

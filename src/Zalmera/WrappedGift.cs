@@ -50,7 +50,7 @@ namespace Zalmera
                 NonMove += Time.time - lastTime;
                 Angle = UnityEngine.Random.Range(-2f, 2f);
 
-                if (transform.eulerAngles.z < 9f && transform.eulerAngles.z > -9f)
+                if (transform.eulerAngles.z < 9f || transform.eulerAngles.z > 351f)
                     transform.Rotate(0, 0, Angle);
                 else
                     transform.localRotation = Quaternion.identity;
