@@ -150,6 +150,9 @@ namespace Zalmera
         {
             left.SetActive(true);
             right.SetActive(true);
+            // A garment still waiting for its stance gets it now, before the next one takes its place.
+            if (IsInvoking("ChangeStance"))
+                ChangeStance();
             clothPc = pc;
             clothPc.GetComponent<ClothSetup>().standingObject.obj.SetActive(true);
             // The dropped garment takes the sorting order of the nearest parent
@@ -175,7 +178,7 @@ namespace Zalmera
 
         /// <summary>
         /// This runs 0.1 s after AddCloth on clothPc. If a second drop arrives within that time,
-        /// both pending calls affect the second garment.
+        /// AddCloth runs it at once for the first garment.
         /// </summary>
         private void ChangeStance()
         {
