@@ -95,6 +95,32 @@ public class HotelTests : StandInTest
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// Dropped, an item lands on the floor (physics reports the collision): its drop sound plays once, none when muted.
+	[Fact]
+	public void H2_LandingPlaysTheDropSoundOnce_NotWhenSoundsAreIgnored()
+	{
+		HotelExample.Start();
+		To(Area.Hallway);
+		PickController cup = null, mute = null;
+		Collider2D floor = null;
+		EngineHost.Build(() =>
+		{
+			cup = MakeItem("Cup", new Vector3(110, 9, 0), 10);
+			mute = MakeItem("Mute", new Vector3(113, 9, 0), 10);
+			cup.DropSound = mute.DropSound = Effect("drop");
+			mute.IgnoreSounds = true;
+			floor = new GameObject("Floor") { tag = "Collider" }.AddComponent<BoxCollider2D>();
+		});
+		EngineHost.Step();
+		foreach (var pc in new[] { cup, mute })
+		{
+			TapWorld(pc.transform.position);
+			pc.SendMessage("OnCollisionEnter2D", new Collision2D { collider = floor });
+			Assert.Single(Sounds(), s => s == "eff_drop");
+		}
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	[Fact]
 	public void H3_DoorLeadsToTheHallway_DraggingEmptySpaceScrollsWithInertiaInsideTheArea()
 	{

@@ -227,8 +227,8 @@ namespace Zalmera
         {
 
             controller.Play();
-            // Example: with a 2-second clip, calling Stop at 1 second sets stoped, so onCompleted
-            // is skipped when this resumes.
+            // Example: with a 2-second clip, calling Stop at 1 second cancels this sequence, so
+            // onCompleted is not fired.
             yield return new WaitForSeconds(clip.length);
             if (!stoped)
             {
@@ -245,7 +245,7 @@ namespace Zalmera
             // is called.
             if (gameObject.activeInHierarchy && stoped)
             {
-                StartCoroutine(play());
+                StartCoroutine("play");
                 stoped = false;
             }
 
@@ -253,8 +253,9 @@ namespace Zalmera
 
         public void Stop()
         {
-            // The running coroutine is not cancelled. It still resumes later, but it sees stoped
-            // and skips onCompleted.
+            // The running coroutine is cancelled, so onCompleted is skipped and a later Play starts
+            // a fresh sequence.
+            StopCoroutine("play");
             stoped = true;
             controller.Stop();
         }

@@ -125,6 +125,12 @@ namespace Zalmera
         {
             transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = defSpr;
             transform.GetChild(0).transform.localPosition = defPos;
+
+            if (changeBoxColliderInUse)
+            {
+                boxCollider.offset = boxColliderOffsetDefault;
+                boxCollider.size = boxColliderSizeDefault;
+            }
         }
 
         void HandleMouseUp()

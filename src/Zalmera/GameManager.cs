@@ -170,7 +170,7 @@ namespace Zalmera {
 			}
 			if(activeHearts < 7)
 			{
-				if(availableHearts.Count > 2)
+				if(availableHearts.Count > 1)
 				{
 					Shuffle(availableHearts);
 				}

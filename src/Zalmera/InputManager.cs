@@ -139,7 +139,7 @@ namespace Zalmera {
 			}
 			Last =0 ;
 			
-			if(Input.GetMouseButton(0) == false && Input.GetMouseButtonDown(0)) {
+			if(Input.GetMouseButtonDown(0)) {
 				
 				CharController.HoldingCharacter = false;
 				foreach(var layout in menuLayouts)
@@ -239,7 +239,7 @@ namespace Zalmera {
 					
 					if(CharController.HoldingCharacter == false) {
 						
-						if(!menuLayouts[0].LayoutDragged || !menuLayouts[1].LayoutDragged)
+						if(!menuLayouts[0].LayoutDragged && !menuLayouts[1].LayoutDragged)
 						{
 							ScreenManager.Instance.ScreenScroll(cameraMoveVector);
 							scrollInertiaHistory.EnqueueFloat(cameraMoveVector.x);

@@ -108,6 +108,7 @@ public enum TagName {
 
 			if (PolyColliderObj != null) {
 				//Obtenemos el punto mas bajo en base al poligon collider
+				PolyCollBasePoint = Mathf.Infinity;
 				foreach (Vector2 p in PolyColliderObj.points) {
 					if (p.y < PolyCollBasePoint) {
 						PolyCollBasePoint = p.y;
@@ -304,7 +305,8 @@ public enum TagName {
 				if (!oneTimeSound) {
 					oneTimeSound = true;
 					
-					SoundManager.Instance.Play (SoundManager.SoundType.Effect, DropSoundName);
+					if (!IgnoreSounds && DropSound != null)
+						SoundManager.Instance.Play (SoundManager.SoundType.Effect, DropSoundName);
 				}
 
 				if (OnGround != null)
@@ -331,7 +333,6 @@ public enum TagName {
             		oneTimeSound = true;
             		if (!IgnoreSounds && DropSound != null)
 						SoundManager.Instance.Play (SoundManager.SoundType.Effect, DropSound.name);
-					SoundManager.Instance.Play (SoundManager.SoundType.Effect, DropSoundName);
 				}
             	if (coll.transform.name.Equals ("leftwater")) {
 					StartCoroutine (YMoveChar (-1));

@@ -44,6 +44,7 @@ public class UICanvasMainScene : MonoBehaviour {
 
 	void OnDestroy(){
 		EventsManager.Instance.OnLoadScene -= HandleLoadScene;
+		SceneManager.sceneLoaded -= HandleLoadedScene;
         // Any exception from the ParseManager unsubscription is swallowed so destruction carries
         // on.
         try
@@ -201,8 +202,8 @@ public class UICanvasMainScene : MonoBehaviour {
         else if (result != ParseManager.RequestResult.Success)
             ConnectionError();
 
-        StopCoroutine(YInstantiateCrossPromoIcons());
-        StartCoroutine(YInstantiateCrossPromoIcons());
+        StopCoroutine("YInstantiateCrossPromoIcons");
+        StartCoroutine("YInstantiateCrossPromoIcons");
     }
 
 }
