@@ -921,12 +921,10 @@ public class HotelPropsTests : HotelPropsTest
 	public void H13_EachCallBringsTheNextCar_AfterTheLastTheFirstAgain()
 	{
 		CallCar call = null;
-		DoorCar door = null;
-		Suitcase bag = null;
 		Transform second = null;
 		Open(() =>
 		{
-			call = Garage(out door, out bag);
+			call = Garage(out _, out _);
 			second = Child("Car2", call.carOut, true).transform;
 			var door2 = Button<DoorCar>("CarDoor2", 0, 0);
 			door2.gameObject.AddComponent<Animator>();
