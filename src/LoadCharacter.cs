@@ -17,8 +17,8 @@ public class LoadCharacter : MonoBehaviour {
 		LoadTextures("LegR");
 	}
 	void LoadFaceParts(){
-		int num = PlayerPrefs.GetInt("num_faceparts");
-		for (int i = 0; i < num; i++)
+		int numFaceparts = PlayerPrefs.GetInt("num_faceparts");
+		for (int i = 0; i < numFaceparts; i++)
 		{
 			string partName = PlayerPrefs.GetString("facepart"+i+"_name");
 			Vector3 partPos = PlayerPrefsX.GetVector3("facepart"+i+"_pos");

@@ -110,11 +110,11 @@ public class Randomizer {
 		_nrLeft = (Mathf.Abs(max-min))+1;
 	}
 
-    private int checkIfRandom(int toCheck, ArrayList array)
+    private int checkIfRandom(int toCheck, ArrayList drawn)
     {
-		if(array.Count==0)
+		if(drawn.Count==0)
 				return toCheck;
-		while(array.LastIndexOf(toCheck)!=-1)
+		while(drawn.LastIndexOf(toCheck)!=-1)
 			toCheck = randomNr(min,max);
 		return toCheck;
 	}

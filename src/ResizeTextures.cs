@@ -9,13 +9,13 @@ using System.IO;
 
 public class ResizeTextures : MonoBehaviour {
 
-	List<string> pathsa = new List<string>();
+	List<string> texturePaths = new List<string>();
 
 	IEnumerator Start () {
-		GetFilesWithExtension (pathsa, Application.dataPath + "/Textures", "*.png");
+		GetFilesWithExtension (texturePaths, Application.dataPath + "/Textures", "*.png");
 		// Files are handled in turn from a list built once in Start, so files added later are not
 		// picked up.
-		foreach (var path in pathsa) {
+		foreach (var path in texturePaths) {
 			var www = new WWW("file:///" + path);
 			yield return www;
 			var texture = www.texture;

@@ -131,13 +131,13 @@ public class StampPaintBase : MonoBehaviour
 		
 		if(touchEvent.gesture.Phase == ContinuousGesturePhase.Updated)
 		{
-			Vector2 yeah = previousPosition;
+			Vector2 newPos = previousPosition;
 			
 			isDragging = true;	
 			
 			if(currentCollider == null)
 			{
-				Ray ray = selectedCamera.ScreenPointToRay(yeah);
+				Ray ray = selectedCamera.ScreenPointToRay(newPos);
 				Debug.DrawRay(ray.origin, ray.direction * 10, Color.yellow);
 				RaycastHit hit = new RaycastHit();
 				if(Physics.Raycast(ray.origin, ray.direction, out hit, 10, currentLayerMask))
@@ -145,15 +145,15 @@ public class StampPaintBase : MonoBehaviour
 					currentLayer = hit.collider.gameObject.layer;
 					currentCollider = hit.collider;
 				
-					CheckRange(yeah);
+					CheckRange(newPos);
 				}
 			}
 			else
 			{
-				CheckRange(yeah);	
+				CheckRange(newPos);	
 			}
 			
-			fingerPosition = yeah;
+			fingerPosition = newPos;
 		}
 		else if(touchEvent.gesture.Phase == ContinuousGesturePhase.Ended)
 		{
