@@ -144,13 +144,13 @@ public class LinePaint : MonoBehaviour {
 
 			//Draw to the texture
 			//(1) create a new array of pixels with the required color hue, this is to be applied to the texture. Length is determined by the calculateds above.
-			Color[] newP = new Color[boxWidth * boxHeight];
+			Color[] newPixels = new Color[boxWidth * boxHeight];
 			for(int i = 0; i < (boxWidth * boxHeight); i++){ 
-				newP[i] = color;
+				newPixels[i] = color;
 			}
 
 			//set the pixels
-			currentTexture.SetPixels(0, startPos, boxWidth, boxHeight, newP);
+			currentTexture.SetPixels(0, startPos, boxWidth, boxHeight, newPixels);
 			//update our "oldP" value.
 			oldP = newPos;
 			//apply the changes to the texture.

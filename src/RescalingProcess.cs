@@ -14,10 +14,10 @@ public class RescalingProcess : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		StartCoroutine (YRescaling());
+		StartCoroutine (Rescale());
 	}
 
-	IEnumerator YRescaling()
+	IEnumerator Rescale()
 	{
 		print("### START RESCALING");
 		GetFilesWithExtension (texturePaths, Application.dataPath + "/Textures", "*.png");
@@ -27,13 +27,13 @@ public class RescalingProcess : MonoBehaviour {
 			Debug.Log(count + ": " +path);
 			var www = new WWW("file:///" + path);
 			yield return www;
-			Texture2D text = new Texture2D(2, 2);
-			www.LoadImageIntoTexture(text);
+			Texture2D texture = new Texture2D(2, 2);
+			www.LoadImageIntoTexture(texture);
 			// RoundToInt rounds halves to even, so a 1025-pixel side and a 1023-pixel side both
 			// become 512.
-			TextureScale.Bilinear(text, Mathf.RoundToInt(text.width*0.5f), Mathf.RoundToInt(text.height*0.5f));
-			var bytes = text.EncodeToPNG();
-			Destroy(text);
+			TextureScale.Bilinear(texture, Mathf.RoundToInt(texture.width*0.5f), Mathf.RoundToInt(texture.height*0.5f));
+			var bytes = texture.EncodeToPNG();
+			Destroy(texture);
 			www.Dispose();
 			File.Delete(path);
 			File.WriteAllBytes(path, bytes); 
