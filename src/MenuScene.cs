@@ -35,8 +35,7 @@ public class MenuScene : MonoBehaviour {
 		activeScene = "Menu";
 				
         // Load menu atlas instead of the N2v2 version, so it includes the play button
-        string launcherGuiByName = "Textures/GUI/GUI_StartMenu";
-        guiPanelAtlas.replacement =  Resources.Load(launcherGuiByName, typeof(UIAtlas)) as UIAtlas;
+        guiPanelAtlas.replacement =  Resources.Load("Textures/GUI/GUI_StartMenu", typeof(UIAtlas)) as UIAtlas;
 	}
 	
 	void Start () {
