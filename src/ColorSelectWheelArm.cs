@@ -19,10 +19,10 @@ public class ColorSelectWheelArm : MonoBehaviour
 		armNumber = int.Parse(name.Split(new char[]{'_'})[2]);
 		offset = armNumber*30 + 90;
 		
-		stopMin = (armNumber)*30;
+		stopMin = armNumber*30;
 		
 		Transform bg = transform.FindChild("Background");
-		bg.localPosition = new Vector3(bg.localPosition.x, bg.localPosition.y, -100 + (armNumber)*2);
+		bg.localPosition = new Vector3(bg.localPosition.x, bg.localPosition.y, -100 + armNumber*2);
 	}
 
 	void FixedUpdate () 

@@ -13,7 +13,7 @@ public class ColorSelectWheelButton : MonoBehaviour
 		armNumber = int.Parse(transform.parent.name.Split(new char[]{'_'})[2]);
 		
 		myTrans = transform;
-		myTrans.localPosition = new Vector3(myTrans.localPosition.x, myTrans.localPosition.y, -100 + (armNumber)*2 - 1);
+		myTrans.localPosition = new Vector3(myTrans.localPosition.x, myTrans.localPosition.y, -100 + armNumber*2 - 1);
 	}
 	
 	public void Drag(TFDragEvent touchEvent)

@@ -18,7 +18,7 @@ public class FaceStamps : MonoBehaviour {
 		foreach (GameObject go in faceStamps){
 			x = x + 10;
 			//make sure the faces are rendered in the order they were placed.
-			go.renderer.material.renderQueue = 3000 + (x);
+			go.renderer.material.renderQueue = 3000 + x;
 		}
 	}
 }

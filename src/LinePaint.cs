@@ -99,7 +99,7 @@ public class LinePaint : MonoBehaviour {
 			//get the UV coords from the hit point
 			Vector2 newPos = hit.textureCoord2;
 
-			newPos.y = newPos.y * (textureSize.y);
+			newPos.y = newPos.y * textureSize.y;
 			
 			//make sure we have an initial position.
 			if(oldP.y == -1){

@@ -8,7 +8,7 @@ public class PushoutArea : MonoBehaviour
 	{
 		PickController pc = collider.GetComponent<PickController>();
 		Vector3 newPos = pc.transform.position;
-		newPos.x = newPos.x + ( 0.24f);
+		newPos.x = newPos.x + 0.24f;
 		if(pc.GetComponentInParent<Container>() == null)
 		{
 			if(!pc.disableMove)

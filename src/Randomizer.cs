@@ -25,13 +25,13 @@ public class Randomizer {
 		max = _max;	
 		// Count of integers in the inclusive range, e.g. 1 to 8 gives 8; Abs keeps it positive if
 		// min exceeds max.
-		_nrLeft = (Mathf.Abs(max-min))+1;
+		_nrLeft = Mathf.Abs(max-min)+1;
 	}
 
 	public Randomizer(NumberRange range){
 		min = range.min;
 		max = range.max;
-		_nrLeft = (Mathf.Abs(max-min))+1;
+		_nrLeft = Mathf.Abs(max-min)+1;
 	}
 
 	public int minimum {
@@ -107,7 +107,7 @@ public class Randomizer {
     public void reset()
     {
 		asked = new ArrayList();
-		_nrLeft = (Mathf.Abs(max-min))+1;
+		_nrLeft = Mathf.Abs(max-min)+1;
 	}
 
     private int checkIfRandom(int toCheck, ArrayList drawn)
@@ -148,7 +148,7 @@ public class Randomizer {
             parts = new string[2] { parts[0], "0" };
         }
         if (nrDecimals == decimals)        
-            return int.Parse((parts[0] + parts[1]));        
+            return int.Parse(parts[0] + parts[1]);        
         if (nrDecimals < decimals)
         {
             while (nrDecimals < decimals)
