@@ -232,9 +232,7 @@ namespace MelreDor
             DebugUtil.Log("Sending serialized app list to native:\n" + appsJson);
 
             var availableAppsString = AndroidDeviceInfo.CallStatic<string>("getInstalledAppsWithPackageNames", AndroidActivity, appsJson);
-            var availableAppsList = JsonConvert.DeserializeObject<List<App>>(availableAppsString, Service.CSharpToJsonSettings);
-
-            return availableAppsList;
+            return JsonConvert.DeserializeObject<List<App>>(availableAppsString, Service.CSharpToJsonSettings);
         }
 
         public string InternetConnectionType
