@@ -59,7 +59,7 @@ namespace Zalmera
         /// </summary>
         bool sounded;
 
-        void OnDrop(Collision2D cool)
+        void OnDrop(Collision2D coll)
         {
             if (!gameObject.activeInHierarchy)
                 return;
