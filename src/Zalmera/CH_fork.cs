@@ -105,9 +105,9 @@ namespace Zalmera{
 			}
 		}
 
-		void GenerateFood(GameObject type){
+		void GenerateFood(GameObject food){
 			SoundManager.Instance.Play(SoundManager.SoundType.Effect,"pick up food with fork");
-			GameObject go = Instantiate(type,spawnPoint.transform.position,Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(food,spawnPoint.transform.position,Quaternion.identity) as GameObject;
 			go.transform.SetParent(spawnPoint.transform);
 			go.GetComponent<SpriteRenderer>().sortingLayerName = transform.GetChild(0).GetComponent<SpriteRenderer>().sortingLayerName;
 			go.GetComponent<SpriteRenderer>().sortingOrder =  transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder;
