@@ -83,9 +83,9 @@ namespace Zalmera {
 			}
 		}
 
-		public void TriggerOnItemLockStateChanged(GameObject state) {
+		public void TriggerOnItemLockStateChanged(GameObject item) {
 			if( OnItemLockStateChanged != null ) {
-				OnItemLockStateChanged(state);
+				OnItemLockStateChanged(item);
 			}
 		}
 	}
