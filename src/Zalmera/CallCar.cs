@@ -21,7 +21,7 @@ namespace Zalmera
         public EdgeCollider2D edgeColliderDown;
 
         PickController pc;
-        int i;
+        int carIndex;
         bool pressed;
         /// <summary>
         /// Cleared on each accepted press and set again only when a move coroutine ends, so clicks
@@ -82,10 +82,10 @@ namespace Zalmera
             {
                 // The factor is timer * 0.05, so at 1 second each frame covers 5% of the remaining
                 // gap, so the car eases toward target and may stop short of it.
-                car[i].position = Vector3.Lerp(car[i].position, target.position, timer * 0.05f);
+                car[carIndex].position = Vector3.Lerp(car[carIndex].position, target.position, timer * 0.05f);
                 timer += Time.deltaTime;
 
-                foreach (var charCon in car[i].GetComponentsInChildren<CharController>(true))
+                foreach (var charCon in car[carIndex].GetComponentsInChildren<CharController>(true))
                 {
                     // Zeroes the local x of every character, inactive ones included, to keep them
                     // centred in the car during the move.
@@ -97,7 +97,7 @@ namespace Zalmera
             }
             // Suitcases are detached, lifted 1 unit, drawn at sorting order 865 and made
             // non-kinematic so physics takes over.
-            foreach (var sc in car[i].GetComponentsInChildren<Suitcase>())
+            foreach (var sc in car[carIndex].GetComponentsInChildren<Suitcase>())
             {
                 sc.transform.SetParent(null);
                 sc.transform.position += new Vector3(0, 1f, 0);
@@ -113,18 +113,18 @@ namespace Zalmera
             float timer = 0;
             while (timer < 2)
             {
-                car[i].position = Vector3.Lerp(car[i].position, target.position, timer * 0.05f);
+                car[carIndex].position = Vector3.Lerp(car[carIndex].position, target.position, timer * 0.05f);
                 timer += Time.deltaTime;
                 yield return null;
             }
             edgeColliderDown.enabled = true;
             canCallCar = true;
 
-            car[i].localPosition = Vector3.zero;
-            i++;
-            if (i >= car.Length)
+            car[carIndex].localPosition = Vector3.zero;
+            carIndex++;
+            if (carIndex >= car.Length)
             {
-                i = 0;
+                carIndex = 0;
             }
             InvokeRepeating("Blink", 0.5f, 1);
         }
