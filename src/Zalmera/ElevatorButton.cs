@@ -32,7 +32,7 @@ namespace Zalmera
 		[HideInInspector] public AudioController acOpen;
 		
 		private Scene.Type currentScene;
-		private Scene.Type tmpScene;
+		private Scene.Type calledFromScene;
 		
 		void Start()
 		{
@@ -121,7 +121,7 @@ namespace Zalmera
 				Invoke("Obj1SetActive", 0.5f);
 				Invoke("Obj2SetActive", 0.5f);
 				Invoke("ElevatorDoorOpenSound", 0.25f);
-				tmpScene = ScreenManager.Instance.SelectedScene;
+				calledFromScene = ScreenManager.Instance.SelectedScene;
 				Invoke("CloseDoor", 10f);
 			}
 			else if(butt_type == BUTT_TYPE.LOBBY)
@@ -252,7 +252,7 @@ namespace Zalmera
 			obj1.GetComponent<BoxCollider2D>().enabled = false;
 			obj2.GetComponent<BoxCollider2D>().enabled = false;
 			
-			if(currentScene == tmpScene)
+			if(currentScene == calledFromScene)
 			{
 				thisCharCont.GetComponent<EdgeCollider2D>().enabled = false;
 				sccont.GetComponent<BoxCollider2D>().enabled = false;
