@@ -26,7 +26,7 @@ namespace Zalmera
 
         public Button collectBtn;
 
-        private Sprite Ex;
+        private Sprite spriteBeforeToday;
 
         private bool wasClicked;
 
@@ -100,11 +100,11 @@ namespace Zalmera
             {
                 DayImages[currentDay].sprite = Day;
             }
-            if (Ex != null && currentDay > 0)
+            if (spriteBeforeToday != null && currentDay > 0)
             {
-                ThisDayImages[currentDay - 1].sprite = Ex;
+                ThisDayImages[currentDay - 1].sprite = spriteBeforeToday;
             }
-            Ex = ThisDayImages[currentDay].sprite;
+            spriteBeforeToday = ThisDayImages[currentDay].sprite;
             ThisDayImages[currentDay].sprite = Today;
         }
 
