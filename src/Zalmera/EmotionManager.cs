@@ -57,9 +57,8 @@ namespace Zalmera {
 			firstParent = transform.parent;
 			gameObject.SetActive(false);
 			emotionPickController = new  List< PickController >();
-			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>(true);
 			
-			foreach (var emotion in componentsInChildrenEmotion) {
+			foreach (var emotion in GetComponentsInChildren<PickController>(true)) {
 				emotionPickController.Add(emotion);
 			}
 			emotionPickController[0].OnMouseDown += HandleEmotionPickMouseDown0;
@@ -206,8 +205,7 @@ namespace Zalmera {
 		}
 
 		public void SetSortingLayerTo(string sortingLayerName, int sortingOrder) {
-			SpriteRenderer[] componentsInChildren = GetComponentsInChildren<SpriteRenderer>();
-			foreach (var spriteRenderer in componentsInChildren) {
+			foreach (var spriteRenderer in GetComponentsInChildren<SpriteRenderer>()) {
 				spriteRenderer.sortingLayerName = sortingLayerName;
 				spriteRenderer.sortingOrder = sortingOrder;
 			}
