@@ -117,16 +117,16 @@ namespace Zalmera {
 		}
 		
 		private void PopulateEmotion() {
-			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>();
+			PickController[] emotionButtons = GetComponentsInChildren<PickController>();
 			
-			for (int i = 0; i < componentsInChildrenEmotion.Length; i++) {
-				componentsInChildrenEmotion[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().characterHead.sprite;
-				componentsInChildrenEmotion[i].transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().faces[i];
-				componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.54f, componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition.z);
+			for (int i = 0; i < emotionButtons.Length; i++) {
+				emotionButtons[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().characterHead.sprite;
+				emotionButtons[i].transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().faces[i];
+				emotionButtons[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.54f, emotionButtons[i].transform.GetChild(2).transform.localPosition.z);
 				if(selectedCharacter.CharType == CharController.CharacterType.BOY || selectedCharacter.CharType == CharController.CharacterType.GIRL) {
-					componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.2f, componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition.z);
+					emotionButtons[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.2f, emotionButtons[i].transform.GetChild(2).transform.localPosition.z);
 				}
-				componentsInChildrenEmotion[i].transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().hairContainer.GetComponentInChildren<SpriteRenderer>().sprite;
+				emotionButtons[i].transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().hairContainer.GetComponentInChildren<SpriteRenderer>().sprite;
 			}
 			
 		}
