@@ -57,9 +57,8 @@ namespace Zalmera {
 			firstParent = transform.parent;
 			gameObject.SetActive(false);
 			emotionPickController = new  List< PickController >();
-			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>(true);
 			
-			foreach (var emotion in componentsInChildrenEmotion) {
+			foreach (var emotion in GetComponentsInChildren<PickController>(true)) {
 				emotionPickController.Add(emotion);
 			}
 			emotionPickController[0].OnMouseDown += HandleEmotionPickMouseDown0;
@@ -118,16 +117,16 @@ namespace Zalmera {
 		}
 		
 		private void PopulateEmotion() {
-			PickController[] componentsInChildrenEmotion = GetComponentsInChildren<PickController>();
+			PickController[] emotionButtons = GetComponentsInChildren<PickController>();
 			
-			for (int i = 0; i < componentsInChildrenEmotion.Length; i++) {
-				componentsInChildrenEmotion[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().characterHead.sprite;
-				componentsInChildrenEmotion[i].transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().faces[i];
-				componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.54f, componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition.z);
+			for (int i = 0; i < emotionButtons.Length; i++) {
+				emotionButtons[i].transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().characterHead.sprite;
+				emotionButtons[i].transform.GetChild(1).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().faces[i];
+				emotionButtons[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.54f, emotionButtons[i].transform.GetChild(2).transform.localPosition.z);
 				if(selectedCharacter.CharType == CharController.CharacterType.BOY || selectedCharacter.CharType == CharController.CharacterType.GIRL) {
-					componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.2f, componentsInChildrenEmotion[i].transform.GetChild(2).transform.localPosition.z);
+					emotionButtons[i].transform.GetChild(2).transform.localPosition = new Vector3(0, 0.2f, emotionButtons[i].transform.GetChild(2).transform.localPosition.z);
 				}
-				componentsInChildrenEmotion[i].transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().hairContainer.GetComponentInChildren<SpriteRenderer>().sprite;
+				emotionButtons[i].transform.GetChild(2).GetComponent<SpriteRenderer>().sprite = selectedCharacter.GetComponent<Emotion>().hairContainer.GetComponentInChildren<SpriteRenderer>().sprite;
 			}
 			
 		}
@@ -206,8 +205,7 @@ namespace Zalmera {
 		}
 
 		public void SetSortingLayerTo(string sortingLayerName, int sortingOrder) {
-			SpriteRenderer[] componentsInChildren = GetComponentsInChildren<SpriteRenderer>();
-			foreach (var spriteRenderer in componentsInChildren) {
+			foreach (var spriteRenderer in GetComponentsInChildren<SpriteRenderer>()) {
 				spriteRenderer.sortingLayerName = sortingLayerName;
 				spriteRenderer.sortingOrder = sortingOrder;
 			}
