@@ -34,8 +34,7 @@ namespace Zalmera
 			// Waits until giftsLoaded is true; the animation is then skipped after a game reset or
 			// when there are no gift objects.
 			yield return new WaitUntil(() =>  {
-                bool ret = true; 
-                return BubbleManager.Instance.giftsLoaded == ret; 
+                return BubbleManager.Instance.giftsLoaded == true; 
             });
 
 			print("objects.count = "+ BubbleManager.Instance.objects.Count);

@@ -112,8 +112,7 @@ namespace Zalmera
         public void ShowHeart()
         {
             gameObject.SetActive (true);
-			PickController pc = gameObject.GetComponent<PickController>();
-			pc.onFreezeLayer = true;
+			gameObject.GetComponent<PickController>().onFreezeLayer = true;
             StartCoroutine(Show());
         }
 

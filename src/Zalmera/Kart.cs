@@ -140,9 +140,7 @@ namespace Zalmera
 				
 				if(col.gameObject != InputManager.Instance.TopMost.gameObject) return;
 				
-				Vector3 temp = col.transform.position;
-				
-				if(temp.x > transform.position.x)
+				if(col.transform.position.x > transform.position.x)
 				{
 					target = transform.position + Vector3.left*speed;
 					transform.GetChild(0).localScale = new Vector3(1, 1, 1);
