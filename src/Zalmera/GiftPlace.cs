@@ -21,7 +21,7 @@ namespace Zalmera
             activeSprites = new List<SpriteRenderer>();
         }
 
-        IEnumerator BringAnim(GameObject obj, GameObject o)
+        IEnumerator BringAnim(GameObject obj, GameObject gift)
         {
             Vector3 cameraStartPosition = Camera.main.transform.position;
             Vector3 endPosition = Vector3.zero;
@@ -38,12 +38,12 @@ namespace Zalmera
             Camera.main.transform.position = endPosition;
 
             Vector3 start = obj.transform.position;
-            StartCoroutine(GoToPostion(obj.transform, start, transform.position, true, obj, o));
+            StartCoroutine(GoToPostion(obj.transform, start, transform.position, true, obj, gift));
 
             yield return null;
         }
 
-        public void Bring(GameObject obj, GameObject o)
+        public void Bring(GameObject obj, GameObject gift)
         {
             gameObject.SetActive(true);
             foreach (SpriteRenderer child in GetComponentsInChildren<SpriteRenderer>())
@@ -54,7 +54,7 @@ namespace Zalmera
                     child.enabled = false;
                 }
             }
-            StartCoroutine(BringAnim(obj, o));
+            StartCoroutine(BringAnim(obj, gift));
         }
 
         public void Unlocked(GameObject obj)
@@ -70,7 +70,7 @@ namespace Zalmera
             }
         }
 
-        IEnumerator GoToPostion(Transform what, Vector3 start, Vector3 to, bool destroy = false, GameObject obj = null, GameObject o = null)
+        IEnumerator GoToPostion(Transform what, Vector3 start, Vector3 to, bool destroy = false, GameObject obj = null, GameObject gift = null)
         {
             float i = 0;
 
@@ -83,7 +83,7 @@ namespace Zalmera
 
             if (destroy)
             {
-                Unlocked(o);
+                Unlocked(gift);
                 Destroy(obj);
             }
         }

@@ -4,7 +4,7 @@ namespace Zalmera{
 	public class HammerGame : MonoBehaviour {
 		public	GameObject[] go;
 		public	GameObject cont;
-		private float x;
+		private float unlitLights;
 		public	void Play(){
 			StartCoroutine(YPlay());
 		}
@@ -14,37 +14,37 @@ namespace Zalmera{
 			
 
 			cont.SetActive(false);
-			x = UnityEngine.Random.Range(1,9);
-			x = (int)x;
-			if(x < 3){
+			unlitLights = UnityEngine.Random.Range(1,9);
+			unlitLights = (int)unlitLights;
+			if(unlitLights < 3){
 				SoundManager.Instance.Play(
 					SoundManager.SoundType.Effect,
 					"lomg of the hammer game - strike 4",
 					1f,false,false,true
 				);	
 			}
-			else if(x < 5){
+			else if(unlitLights < 5){
 				SoundManager.Instance.Play(
 					SoundManager.SoundType.Effect,
 					"lomg of the hammer game - strike 3",
 					1f,false,false,true
 				);	
 			}
-			else if(x < 7){
+			else if(unlitLights < 7){
 				SoundManager.Instance.Play(
 					SoundManager.SoundType.Effect,
 					"lomg of the hammer game - strike 2",
 					1f,false,false,true
 				);	
 			}
-			else if(x < 9){
+			else if(unlitLights < 9){
 				SoundManager.Instance.Play(
 					SoundManager.SoundType.Effect,
 					"lomg of the hammer game - strike 1",
 					1f,false,false,true
 				);	
 			}
-			for (int i = 0; i < go.Length - x ; i++)
+			for (int i = 0; i < go.Length - unlitLights ; i++)
 			{
 				go[i].SetActive(true);
 				yield return new WaitForSeconds(0.1f);
@@ -55,8 +55,8 @@ namespace Zalmera{
 		}
 
 		IEnumerator YHide(){
-			x = (int)x;
-			for ( int i = (int)(go.Length - x -1); i > -1 ; i--)
+			unlitLights = (int)unlitLights;
+			for ( int i = (int)(go.Length - unlitLights -1); i > -1 ; i--)
 			{
 				go[i].SetActive(false);
 				yield return new WaitForSeconds(0.1f);
