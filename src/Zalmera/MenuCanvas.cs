@@ -255,7 +255,7 @@ namespace Zalmera
 
             if (layout != null && layout.ItemExists(obj) == false && obj.GetComponent<MenuLockItem>().IsLocked == false)
             {
-                waitEndOfFrame(obj, layout, wasDropped, Offset, background);
+                RenderIntoLayout(obj, layout, wasDropped, Offset, background);
             }
         }
 
@@ -290,7 +290,7 @@ namespace Zalmera
 
         #region Convert to texture
 
-        private void waitEndOfFrame(GameObject obj, MenuLayout Layout, bool wasDropped, float Offset, Transform background)
+        private void RenderIntoLayout(GameObject obj, MenuLayout Layout, bool wasDropped, float Offset, Transform background)
         {
             Transform his_dad = obj.transform.parent;
             obj.transform.parent = null;
@@ -359,8 +359,8 @@ namespace Zalmera
         /// <returns><c>true</c> if this instance is mouse over UI; otherwise, <c>false</c>.</returns>
         public bool IsMouseOverUI()
         {
-            RectTransform transform = null;
-            if (Instance.IsOverGameObject<RectTransform>(ref transform))
+            RectTransform uiRect = null;
+            if (Instance.IsOverGameObject<RectTransform>(ref uiRect))
             {
                 return true;
             }
@@ -589,9 +589,9 @@ namespace Zalmera
 
         public void SetButtonsState(bool state)
         {
-            MenuButton[] nnn = GetComponentsInChildren<MenuButton>();
+            MenuButton[] buttons = GetComponentsInChildren<MenuButton>();
 
-            foreach (MenuButton b in nnn)
+            foreach (MenuButton b in buttons)
             {
                 b.disableClick = !state;
             }
