@@ -91,25 +91,25 @@ namespace Zalmera
         public static bool GetBool(Save slot, string key, bool defaultVal)
         {
             if (slot.boolDictionary.ContainsKey(key))
-                return (bool)slot.boolDictionary[key.ToString()];
+                return slot.boolDictionary[key.ToString()];
             return defaultVal;
         }
         public static int GetInt(Save slot, string key, int defaultVal)
         {
             if (slot.intDictionary.ContainsKey(key))
-                return (int)slot.intDictionary[key.ToString()];
+                return slot.intDictionary[key.ToString()];
             return defaultVal;
         }
         public static float GetFloat(Save slot, string key, float defaultVal)
         {
             if (slot.floatDictionary.ContainsKey(key))
-                return (float)slot.floatDictionary[key.ToString()];
+                return slot.floatDictionary[key.ToString()];
             return defaultVal;
         }
         public static string GetString(Save slot, string key, string defaultVal)
         {
             if (slot.stringDictionary.ContainsKey(key))
-                return (string)slot.stringDictionary[key.ToString()];
+                return slot.stringDictionary[key.ToString()];
             return defaultVal;
         }
         #endregion
