@@ -575,10 +575,9 @@ public enum TagName {
 				bonusHeight = MenuCanvas.Instance.bonusHeight;
 			}
 
-			Vector3 newPosition = new Vector3 (Mathf.Clamp (moveX, Camera2D.Instance.TopLeft.x - spritesBound.y, Camera2D.Instance.TopRight.x - spritesBound.x),
+			return new Vector3 (Mathf.Clamp (moveX, Camera2D.Instance.TopLeft.x - spritesBound.y, Camera2D.Instance.TopRight.x - spritesBound.x),
 				                      Mathf.Clamp (moveY, Camera2D.Instance.BottomLeft.y + bonusHeight - spritesBound.w, Camera2D.Instance.TopLeft.y - spritesBound.z),
 				                      0f);
-			return newPosition;
 		}
 
 		private void IgnoredColliders ()

@@ -27,8 +27,7 @@ namespace Zalmera {
 
         void PlayAudio()
         {
-            int randomSpot = Random.Range(-1, 1);
-            if(randomSpot == 0)
+            if(Random.Range(-1, 1) == 0)
             {
                 ac.SoundClip = audio1;
             } else {
