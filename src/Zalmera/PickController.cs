@@ -316,9 +316,9 @@ public enum TagName {
 
 		void OnCollisionEnter2D (Collision2D coll)
 		{
-			OverriderSortOrder rend = coll.gameObject.GetComponent<OverriderSortOrder> ();
-			if (rend != null) {
-				SetSortingOrderTo (rend.sortingOrder, "S_PICK");
+			OverriderSortOrder overrider = coll.gameObject.GetComponent<OverriderSortOrder> ();
+			if (overrider != null) {
+				SetSortingOrderTo (overrider.sortingOrder, "S_PICK");
 			}
 
             //If its not a rolling ball stop the movement on the collider

@@ -174,22 +174,22 @@ namespace Zalmera
 
         float GetMaxPosition(bool left, Scene.Type scene)
         {
-            float left1 = 0;
-            float right = 0;
+            float leftX = 0;
+            float rightX = 0;
 
             foreach (Scene s in Instance.Scenes)
             {
                 if (scene == s.currentScene)
                 {
-                    left1 = s.Left.transform.position.x;
-                    right = s.Right.transform.position.x;
+                    leftX = s.Left.transform.position.x;
+                    rightX = s.Right.transform.position.x;
                 }
             }
 
             if (left)
-                return left1 + .1f + Camera2D.Instance.Width / 2;
+                return leftX + .1f + Camera2D.Instance.Width / 2;
             else
-                return right - .1f - Camera2D.Instance.Width / 2;
+                return rightX - .1f - Camera2D.Instance.Width / 2;
         }
     }
 }
