@@ -246,11 +246,11 @@ namespace Zalmera
             canChange = true;
         }
         /// <summary>
-        /// value false steps forward and value true steps back, wrapping at both ends. Example:
+        /// stepBack false steps forward and stepBack true steps back, wrapping at both ends. Example:
         /// Count 3, i = 2, forward hides index 2, shows index 0 and sets i to 0. Stepping back from
         /// 0 goes to 2. An empty list returns before the debounce is touched.
         /// </summary>
-        public void Change(bool value = false)
+        public void Change(bool stepBack = false)
         {
             if (clothList.Count == 0)
                 return;
@@ -259,7 +259,7 @@ namespace Zalmera
                 canChange = false;
                 Invoke("CanChangeAgain", 0.3f);
 
-                if (!value)
+                if (!stepBack)
                 {
                     if (i == clothList.Count - 1)
                     {
