@@ -17,7 +17,7 @@ namespace Zalmera
         private SpriteRenderer sr;
         public Sprite stage2;
         public Vector2 newBoxPos;
-        private Vector2 oldBoxPos;
+        private Vector2 oldBoxSize;
         private BoxCollider2D box;
         public TagName tagName;
         public bool isLeft;
@@ -35,9 +35,9 @@ namespace Zalmera
 
             sr = transform.GetChild(0).GetComponent<SpriteRenderer>();
             box = transform.GetComponent<BoxCollider2D>();
-            // Despite its name, oldBoxPos stores the collider's size; HandleMouseDragNoCollHit and
+            // oldBoxSize stores the collider's size; HandleMouseDragNoCollHit and
             // ChangeStage(true) restore it.
-            oldBoxPos = box.size;
+            oldBoxSize = box.size;
 
             stage1 = sr.sprite;
         }
@@ -78,7 +78,7 @@ namespace Zalmera
             // Leaving every container undoes both the mirroring and the hover look.
             transform.localScale = new Vector3(1f, 1f, 1f);
             sr.sprite = stage1;
-            box.size = oldBoxPos;
+            box.size = oldBoxSize;
         }
 
         private void HandleOnWasAccepted(Container cont)
@@ -106,7 +106,7 @@ namespace Zalmera
             if(toSleep)
             {
                 sr.sprite = stage1;
-                box.size = oldBoxPos;
+                box.size = oldBoxSize;
                 transform.localPosition = new Vector3(transform.localPosition.x, -0.6f, transform.localPosition.z);
             }
             else
