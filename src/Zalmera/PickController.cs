@@ -316,9 +316,9 @@ public enum TagName {
 
 		void OnCollisionEnter2D (Collision2D coll)
 		{
-			OverriderSortOrder rend = coll.gameObject.GetComponent<OverriderSortOrder> ();
-			if (rend != null) {
-				SetSortingOrderTo (rend.sortingOrder, "S_PICK");
+			OverriderSortOrder overrider = coll.gameObject.GetComponent<OverriderSortOrder> ();
+			if (overrider != null) {
+				SetSortingOrderTo (overrider.sortingOrder, "S_PICK");
 			}
 
             //If its not a rolling ball stop the movement on the collider
@@ -575,10 +575,9 @@ public enum TagName {
 				bonusHeight = MenuCanvas.Instance.bonusHeight;
 			}
 
-			Vector3 newPosition = new Vector3 (Mathf.Clamp (moveX, Camera2D.Instance.TopLeft.x - spritesBound.y, Camera2D.Instance.TopRight.x - spritesBound.x),
+			return new Vector3 (Mathf.Clamp (moveX, Camera2D.Instance.TopLeft.x - spritesBound.y, Camera2D.Instance.TopRight.x - spritesBound.x),
 				                      Mathf.Clamp (moveY, Camera2D.Instance.BottomLeft.y + bonusHeight - spritesBound.w, Camera2D.Instance.TopLeft.y - spritesBound.z),
 				                      0f);
-			return newPosition;
 		}
 
 		private void IgnoredColliders ()
