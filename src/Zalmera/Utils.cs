@@ -91,25 +91,25 @@ namespace Zalmera
         public static bool GetBool(Save slot, string key, bool defaultVal)
         {
             if (slot.boolDictionary.ContainsKey(key))
-                return slot.boolDictionary[key.ToString()];
+                return slot.boolDictionary[key];
             return defaultVal;
         }
         public static int GetInt(Save slot, string key, int defaultVal)
         {
             if (slot.intDictionary.ContainsKey(key))
-                return slot.intDictionary[key.ToString()];
+                return slot.intDictionary[key];
             return defaultVal;
         }
         public static float GetFloat(Save slot, string key, float defaultVal)
         {
             if (slot.floatDictionary.ContainsKey(key))
-                return slot.floatDictionary[key.ToString()];
+                return slot.floatDictionary[key];
             return defaultVal;
         }
         public static string GetString(Save slot, string key, string defaultVal)
         {
             if (slot.stringDictionary.ContainsKey(key))
-                return slot.stringDictionary[key.ToString()];
+                return slot.stringDictionary[key];
             return defaultVal;
         }
         #endregion
